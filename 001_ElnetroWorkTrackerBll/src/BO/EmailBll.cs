@@ -1,0 +1,13 @@
+using Entity = Elnetro.WorkTracker.Entities.Email;
+using Elnetro.WorkTracker.DAL;
+
+namespace Elnetro.WorkTracker.Bll.BO
+{
+    /// <summary>
+    /// Email uses only the generic create, read, update and delete behaviour from the base class.
+    /// </summary>
+    public class EmailBll : GenericBaseBll<Entity>
+    {
+        public EmailBll(IGenericUnitOfWork unitOfWork) : base(unitOfWork) { }
+    }
+}

@@ -1,0 +1,163 @@
+using Elnetro.WorkTracker.Common;
+using Elnetro.WorkTracker.Common.Helpers;
+using Elnetro.WorkTracker.DAL;
+using Elnetro.WorkTracker.Entities;
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
+
+namespace Elnetro.WorkTracker.Bll.BO
+{
+    public class EmployeeBll : GenericBaseBll<Employee>
+    {
+        public EmployeeBll(IGenericUnitOfWork unitOfWork) : base(unitOfWork) { }
+
+        /// <summary>
+        /// The login cache is static, so it is shared by every EmployeeBll instance. It is built
+        /// lazily from all employees, keyed by EnterpriseEmail, and ToDictionary throws if two
+        /// employees share one.
+        /// </summary>
+        private static Dictionary<string, Employee> _byLogin;
+        private Dictionary<string, Employee> ByLogin => _byLogin ?? (_byLogin = Repository.Get(null, null, "")
+                        .ToDictionary(k => k.EnterpriseEmail));
+
+        #region Override methods
+        // Insert method override
+        public override void Insert<TEntity>(TEntity entity)
+        {
+            base.Insert(entity);
+            // Clears the login cache so the inserted employee becomes visible to GetByLogin.
+            UpdateLogin();
+        }
+        #endregion
+
+        #region Public methods
+        public Employee GetByLogin(string loginData)
+        {
+            // On a miss, the cache is dropped so the next call reloads it. This call still returns
+            // null, so an employee added elsewhere is found only on a later call.
+            if (!ByLogin.TryGetValue(loginData, out Employee employee))
+                UpdateLogin();
+            return employee;
+        }
+
+        public Employee GetByGuid(Guid IdEmployee, bool includeCollections = false)
+        {
+            // With collections, Single throws if no employee matches. Without them, the result is
+            // null when nothing matches.
+            if (includeCollections)
+                return Repository.Query(f => f.IdEmployee == IdEmployee)
+                    .Include(l => l.Location)
+                    .Include(c => c.CalendarsEmployee)
+                    .Include(o => o.OrganizationalUnits)
+                    .Single();
+
+            return Repository.Get(f => f.IdEmployee == IdEmployee).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// A null unit id becomes an empty array, which skips the organizational-unit filter.
+        /// </summary>
+        public IEnumerable<Employee> GetByFilters(string name, string surname, int? EmployeeTypeId, System.Guid? ManagerId, int? OUnitId, int? LocationId)
+            => GetByFilters(name, surname, EmployeeTypeId, ManagerId, OUnitId.HasValue ? new int[] { OUnitId.Value } : new int[0], LocationId);
+        public IEnumerable<Employee> GetByFilters(string name, string surname, int? EmployeeTypeId, System.Guid? ManagerId, int[] OUnitId, int? LocationId)
+        {
+            var _employees = Repository.Query().AsNoTracking();
+            if (name != null)
+                _employees = ExpressionHelper.SearchCompare(_employees, x => x.Name, name);
+            if (surname != null)
+                _employees = ExpressionHelper.SearchCompare(_employees, x => x.Surname, surname);
+            // Type 1 keeps employees with no fire date or one that is not yet past. Type 2 keeps
+            // those already fired. Any other value, including null, applies no status filter.
+            switch (EmployeeTypeId)
+            {
+                case 1: // Activos
+                    _employees = _employees.Where(x => x.FireDate == null || x.FireDate >= DateTime.Now);
+                    break;
+                case 2: // Inactivos
+                    _employees = _employees.Where(x => x.FireDate != null && x.FireDate < DateTime.Now);
+                    break;
+            }
+            if (ManagerId != null)
+                _employees = _employees.Where(x => x.IdManager == ManagerId);
+            // Matches employees who belong to any of the given units.
+            if (OUnitId.Any())
+                _employees = _employees.Where(x => x.OrganizationalUnits.Any(z => OUnitId.Contains(z.IdOrganizationalUnit)));
+
+            if (LocationId != null)
+                _employees = _employees.Where(x => x.IdLocation == LocationId);
+
+            // Include
+            return _employees.Include(m => m.Manager)
+                .Include(l => l.Location)
+                .Include(c => c.CalendarsEmployee)
+                .Include(c => c.CalendarsEmployee.Select(x => x.Calendar))
+                .Include(o => o.OrganizationalUnits)
+                .Include(ou => ou.OrganizationalUnits.Select(x => x.OrganizationalUnit))
+                .ToList();
+        }
+
+        public bool ErpCodeExists(string erpCode)
+        {
+            // The comparison ignores case, so "ab1" matches "AB1".
+            var exist = Repository.Query(x => x.ERPCode.ToLower().Equals(erpCode.ToLower())).Any();
+            return exist;
+        }
+
+        public bool EnterpriseMailExists(string mail)
+        {
+            var exist = Repository.Query(x => x.EnterpriseEmail.ToLower().Equals(mail.ToLower())).Any();
+            return exist;
+        }
+
+        public bool GuidExists(Guid IdEmployee)
+        {
+            return Repository.Query(x => x.IdEmployee == IdEmployee).Any();
+        }
+
+        public IEnumerable<Employee> GetByActiveStatus() => Repository.Get(f => f.FireDate == null || f.FireDate >= System.DateTime.Now);
+
+        public IEnumerable<Employee> GetAllManagers()
+        {
+            // Employees with no manager add nulls here, and those nulls match no IdEmployee.
+            var managerIds = Repository.Query().Select(x => x.IdManager);
+            var managers = Repository.Query(f => managerIds.Contains(f.IdEmployee), o => o.OrderBy(x => x.Name))
+                .AsNoTracking().ToList();
+            return managers;
+        }
+
+        public List<Employee> GetByOUnitCalendarAndActiveStatus(int[] idOrgUnit, List<int> idCalendars, int year)
+        {
+            string _property = "Location,OrganizationalUnits.OrganizationalUnit,Manager,CalendarsEmployee.Calendar";
+            // Only the fire-date year is compared. An employee fired at any point in the given
+            // year is kept, e.g. fired in March, year matching, still included. An empty idOrgUnit
+            // allows any unit, but the employee must still have at least one unit.
+            var employees = Repository.Query(f => (f.FireDate == null || (f.FireDate.Value.Year >= year))
+                && f.OrganizationalUnits.Any(x => !idOrgUnit.Any() || idOrgUnit.Contains(x.IdOrganizationalUnit))
+                && f.CalendarsEmployee.Any(x => idCalendars.Contains(x.IdCalendar)),
+                o => o.OrderBy(x => x.Name), _property).ToList();
+            return employees;
+
+        }
+
+        public List<Employee> GetByIdProject(int idProject)
+        {
+            return Repository.Query(f => f.ProjectGroups.Any(x => x.IdProject == idProject)).ToList();
+        }
+
+        public List<Employee> GetNoficationsAllowed()
+        {
+            return Repository.Query(f => (f.FireDate == null || f.FireDate >= System.DateTime.Now) && !f.DontNotify).ToList();
+        }
+        #endregion
+
+        #region Private methods
+        /// <summary>
+        /// Sets the cache to null. The next ByLogin access rebuilds it from the repository.
+        /// </summary>
+        private static void UpdateLogin()
+            => _byLogin = null;
+        #endregion
+    }
+}

@@ -1,0 +1,28 @@
+namespace Elnetro.WorkTracker.DAL.DB.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed class AccessLog_IdRole : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AccessLog_IdRole));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201708241249295_AccessLog_IdRole"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+namespace Elnetro.WorkTracker.DAL.DB.Migrations {
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class Add_DoorAccessLog : IMigrationMetadata {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(Add_DoorAccessLog));
+        
+        string IMigrationMetadata.Id {
+            get { return "201710311200332_Add_DoorAccessLog"; }
+        }
+        
+        string IMigrationMetadata.Source {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+namespace Elnetro.WorkTracker.DAL.DB.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class AssetsSchemaUpdate : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AssetsSchemaUpdate));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201609011108097_AssetsSchemaUpdate"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+namespace Elnetro.WorkTracker.DAL.DB.Migrations
+{
+    using System;
+    using System.Data.Entity.Migrations;
+    
+    public class CalendarEmployeeEndDateNotNullable : DbMigration
+    {
+        public override void Up()
+        {
+            // Making EndDate required fails if any existing row still has a null end date, so
+            // those rows must be filled first.
+            AlterColumn("dbo.CalendarEmployees", "EndDate", c => c.DateTime(nullable: false));
+        }
+        
+        public override void Down()
+        {
+            AlterColumn("dbo.CalendarEmployees", "EndDate", c => c.DateTime());
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace Elnetro.WorkTracker.DAL.DB.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed class Calendar_RollBack : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(Calendar_RollBack));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201706020851296_Calendar_RollBack"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

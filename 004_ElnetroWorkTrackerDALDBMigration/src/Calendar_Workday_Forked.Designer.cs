@@ -1,0 +1,27 @@
+namespace Elnetro.WorkTracker.DAL.DB.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed class Calendar_Workday_Forked : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(Calendar_Workday_Forked));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201705220753544_Calendar_Workday_Forked"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+namespace Elnetro.WorkTracker.DAL.DB.Migrations {
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class Filters : IMigrationMetadata {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(Filters));
+        
+        string IMigrationMetadata.Id {
+            get { return "201710040819222_Filters"; }
+        }
+        
+        string IMigrationMetadata.Source {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

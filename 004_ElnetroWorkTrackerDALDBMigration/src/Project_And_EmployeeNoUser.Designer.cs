@@ -1,0 +1,28 @@
+namespace Elnetro.WorkTracker.DAL.DB.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class Project_And_EmployeeNoUser : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(Project_And_EmployeeNoUser));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201703020845320_Project_And_EmployeeNoUser"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+namespace Elnetro.WorkTracker.DAL.DB.Migrations {
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class RfidCards : IMigrationMetadata {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(RfidCards));
+        
+        string IMigrationMetadata.Id {
+            get { return "201710181149067_RfidCards"; }
+        }
+        
+        string IMigrationMetadata.Source {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+namespace Elnetro.WorkTracker.DAL.DB.Migrations
+{
+    using System;
+    using System.Data.Entity.Migrations;
+    
+    public class ServiceCalendarDayDeletedRowAcceptNull : DbMigration
+    {
+        public override void Up()
+        {
+            // Leaving out nullable lets the column accept null.
+            AlterColumn("dbo.sc_ServiceCalendarDay", "FilaBorrada", c => c.DateTime(storeType: "date"));
+        }
+        
+        public override void Down()
+        {
+            // Reverting fails while any row still holds a null FilaBorrada.
+            AlterColumn("dbo.sc_ServiceCalendarDay", "FilaBorrada", c => c.DateTime(nullable: false, storeType: "date"));
+        }
+    }
+}

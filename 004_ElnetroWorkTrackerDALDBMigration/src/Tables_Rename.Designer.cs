@@ -1,0 +1,28 @@
+namespace Elnetro.WorkTracker.DAL.DB.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed class Tables_Rename : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(Tables_Rename));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201709011048034_Tables_Rename"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}
