@@ -29,6 +29,6 @@ namespace Elnetro.WorkTracker.Entities
     /// </summary>
     public enum InputSources
     {
-        Any, PC, SmartPhone, Web, Excel
+        Any, PC, SmartPhone, Web, Excel, Application
     }
 }
