@@ -6,7 +6,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     using System.Resources;
     
     [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
-    public sealed class AccessLog_IdRole : IMigrationMetadata
+    public sealed partial class AccessLog_IdRole : IMigrationMetadata
     {
         private readonly ResourceManager Resources = new ResourceManager(typeof(AccessLog_IdRole));
         

@@ -6,7 +6,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     using System.Resources;
     
     [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
-    public sealed class CalendarEmployee_EndDate_NotNullable : IMigrationMetadata
+    public sealed partial class CalendarEmployee_EndDate_NotNullable : IMigrationMetadata
     {
         private readonly ResourceManager Resources = new ResourceManager(typeof(CalendarEmployee_EndDate_NotNullable));
         

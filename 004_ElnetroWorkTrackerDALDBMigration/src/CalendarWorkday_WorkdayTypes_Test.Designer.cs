@@ -8,7 +8,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     using System.Resources;
     
     [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
-    public sealed class CalendarWorkday_WorkdayTypes_Test : IMigrationMetadata
+    public sealed partial class CalendarWorkday_WorkdayTypes_Test : IMigrationMetadata
     {
         private readonly ResourceManager Resources = new ResourceManager(typeof(CalendarWorkday_WorkdayTypes_Test));
         

@@ -5,7 +5,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     using System.Resources;
     
     [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
-    public sealed class Calendar_Workday_Forked : IMigrationMetadata
+    public sealed partial class Calendar_Workday_Forked : IMigrationMetadata
     {
         private readonly ResourceManager Resources = new ResourceManager(typeof(Calendar_Workday_Forked));
         

@@ -6,7 +6,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     using System.Resources;
     
     [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
-    public sealed class Tables_Rename : IMigrationMetadata
+    public sealed partial class Tables_Rename : IMigrationMetadata
     {
         private readonly ResourceManager Resources = new ResourceManager(typeof(Tables_Rename));
         

@@ -1,7 +1,7 @@
 using Elnetro.WorkTracker.DAL;
 using System;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using Entities = Elnetro.WorkTracker.Entities;
 using Row = Elnetro.WorkTracker.Entities.AssetCategory;
 

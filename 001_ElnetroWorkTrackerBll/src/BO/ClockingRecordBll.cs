@@ -4,7 +4,7 @@ using Elnetro.WorkTracker.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Threading.Tasks;
 
 namespace Elnetro.WorkTracker.Bll.BO
@@ -24,10 +24,10 @@ namespace Elnetro.WorkTracker.Bll.BO
             return checkins.Select(FromEntity);
         }
 
-        public Task<List<ClockingRecord>> GetAllAsync(string includeProperties = "")
+        public new Task<List<ClockingRecord>> GetAllAsync(string includeProperties = "")
         {
             var t = base.GetAllAsync(includeProperties);
-            return Task.Run(() => t.Result.Select(FromEntity).ToList());
+            return System.Threading.Tasks.Task.Run(() => t.Result.Select(FromEntity).ToList());
         }
 
         public IEnumerable<ClockingRecord> GetAllByFilter(int page, int pageSize, string sort, FilterData filter)

@@ -6,7 +6,7 @@ namespace Elnetro.WorkTracker.Bll.BO
     /// <summary>
     /// Business logic for project responsibles; it adds nothing to the generic base.
     /// </summary>
-    public class ResponsibleBll : GenericBaseBll<ResponsibleProject>
+    public class ResponsibleBll : GenericBaseBll<ProjectManager>
     {
         /// <summary>
         /// Get and initialize the Responsible BLL

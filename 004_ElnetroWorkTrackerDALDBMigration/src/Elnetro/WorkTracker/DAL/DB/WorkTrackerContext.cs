@@ -3,7 +3,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure.Annotations;
 using System.Data.Entity.ModelConfiguration.Conventions;
-using Elnetro.WorkTracker.DAL.DB.Migrations;
+using Configuration = Elnetro.WorkTracker.DAL.DB.Migrations.Configuration;
 using Elnetro.WorkTracker.Entities;
 namespace Elnetro.WorkTracker.DAL.DB
 {

@@ -6,7 +6,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     /// Replaces the calendar keys so that deleting a calendar also deletes its non-working days and
     /// timetables.
     /// </summary>
-    public class CalendarCascadeDeletes : DbMigration
+    public partial class Calendar_CascadeDeletes : DbMigration
     {
         public override void Up()
         {

@@ -6,7 +6,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     /// Only table names change; columns, keys and data stay as they are, and the model must map to
     /// the new names.
     /// </summary>
-    public class TablesRename : DbMigration
+    public partial class Tables_Rename : DbMigration
     {
         public override void Up()
         {

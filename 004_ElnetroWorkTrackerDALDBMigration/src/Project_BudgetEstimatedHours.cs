@@ -3,7 +3,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     using System;
     using System.Data.Entity.Migrations;
     
-    public class ProjectBudgetEstimatedHours : DbMigration
+    public partial class Project_BudgetEstimatedHours : DbMigration
     {
         public override void Up()
         {

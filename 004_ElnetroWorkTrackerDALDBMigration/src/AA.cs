@@ -5,7 +5,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     /// <summary>
     /// No schema change; applying or reverting only updates the migration history.
     /// </summary>
-    public class Aa : DbMigration
+    public partial class AA : DbMigration
     {
         public override void Up()
         {

@@ -3,7 +3,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     using System;
     using System.Data.Entity.Migrations;
     
-    public class AccessLogIdRole : DbMigration
+    public partial class AccessLog_IdRole : DbMigration
     {
         public override void Up()
         {

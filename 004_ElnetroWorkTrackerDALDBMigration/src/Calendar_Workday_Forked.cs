@@ -7,7 +7,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     /// Moves timetable days from timetables to work weeks and removes the link from timetables to
     /// calendars.
     /// </summary>
-    public class CalendarWorkdayForked : DbMigration
+    public partial class Calendar_Workday_Forked : DbMigration
     {
         public override void Up()
         {

@@ -2,7 +2,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations {
     using System;
     using System.Data.Entity.Migrations;
     
-    public class EmployeeIxErpCode : DbMigration
+    public partial class Employee_IX_ERPCode : DbMigration
     {
         public override void Up()
         {

@@ -7,7 +7,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     /// Adds work weeks, workday types and workdays, and hangs timetable days off a work week; Down
     /// reverses each step.
     /// </summary>
-    public class CalendarRefactorWorkdays : DbMigration
+    public partial class Calendar_Refactor_Workdays : DbMigration
     {
         public override void Up()
         {

@@ -3,7 +3,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     using System;
     using System.Data.Entity.Migrations;
 
-    public class ImputationHoursFloat : DbMigration
+    public partial class ImputationHours_Float : DbMigration
     {
         public override void Up()
         {

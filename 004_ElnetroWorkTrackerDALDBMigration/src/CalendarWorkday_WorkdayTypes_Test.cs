@@ -3,7 +3,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     using System;
     using System.Data.Entity.Migrations;
     
-    public class CalendarWorkdayWorkdayTypesTest : DbMigration
+    public partial class CalendarWorkday_WorkdayTypes_Test : DbMigration
     {
         /// <summary>
         /// Changes the link between workdays and workday types from one-to-one to many-to-many.

@@ -8,7 +8,7 @@ using System.Data.Entity.Migrations;
     /// removes the work-week, workday and workday-type tables. Down rebuilds the removed tables
     /// with their columns, indexes and keys, but not the rows that Up deleted.
     /// </summary>
-    public class CalendarRollBack : DbMigration
+    public partial class Calendar_RollBack : DbMigration
     {
         public override void Up()
         {

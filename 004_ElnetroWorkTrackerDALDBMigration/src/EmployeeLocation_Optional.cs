@@ -1,7 +1,7 @@
 namespace Elnetro.WorkTracker.DAL.DB.Migrations {
     using System.Data.Entity.Migrations;
 
-    public class EmployeeLocationOptional : DbMigration
+    public partial class EmployeeLocation_Optional : DbMigration
     {
         /// <summary>
         /// Empty on purpose, so applying or reverting this migration changes no schema.

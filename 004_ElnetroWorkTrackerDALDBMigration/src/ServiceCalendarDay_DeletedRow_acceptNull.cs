@@ -3,7 +3,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     using System;
     using System.Data.Entity.Migrations;
     
-    public class ServiceCalendarDayDeletedRowAcceptNull : DbMigration
+    public partial class ServiceCalendarDay_DeletedRow_acceptNull : DbMigration
     {
         public override void Up()
         {

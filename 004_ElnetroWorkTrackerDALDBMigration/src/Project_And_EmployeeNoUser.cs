@@ -6,7 +6,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     /// Renames the projects table and its columns to English and drops the link from employee
     /// records to users; Down restores both.
     /// </summary>
-    public class ProjectAndEmployeeNoUser : DbMigration
+    public partial class Project_And_EmployeeNoUser : DbMigration
     {
         public override void Up()
         {

@@ -3,7 +3,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
     using System;
     using System.Data.Entity.Migrations;
     
-    public class CalendarEmployeeEndDateNotNullable : DbMigration
+    public partial class CalendarEmployee_EndDate_NotNullable : DbMigration
     {
         public override void Up()
         {
