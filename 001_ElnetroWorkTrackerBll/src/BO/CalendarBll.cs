@@ -598,7 +598,7 @@ namespace Elnetro.WorkTracker.Bll.BO
                             }
                         } else if (item.StartDate <= requestCalendar.EndDate)
                         {
-                            if (item.EndDate < requestCalendar.EndDate)
+                            if (item.EndDate <= requestCalendar.EndDate)
                             {
                                 calendarRepo.Delete(item);
                             }

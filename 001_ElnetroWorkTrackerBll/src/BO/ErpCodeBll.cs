@@ -17,9 +17,7 @@ namespace Elnetro.WorkTracker.Bll.BO
         public int GetCountByYear(string entityCode, DateTime empModelAdmissionDate)
         {
             var year = empModelAdmissionDate.Year;
-            // Filters on year only; entityCode is not applied here, so the maximum spans every
-            // entity of that year.
-            var result =  Repository.Get(x => x.Year == year).ToList();
+            var result =  Repository.Get(x => x.EntityCode == entityCode && x.Year == year).ToList();
             if (!result.IsNotEmpty())
             {
                 return 0;
