@@ -171,7 +171,7 @@ namespace Elnetro.WorkTracker.Tests.Bll
             Assert.Equal(new[] { "2025", World.Year.ToString(), (World.Year + 1).ToString() }, _calendars.GetYearsWithCalendar());
             Assert.Equal(new[] { "Sales 2025", "Works 2025" }, _calendars.GetCalendarsByYear(2025).Select(c => c.Name));
             Assert.Equal(new[] { works }, _calendars.GetAllCalendarsFromDate(Day(7, 1), _world.Ana.IdEmployee));
-            Assert.Single(new WorkdayTypeBll(_world.UnitOfWork).GetAllCalendarEmployeesFromDate(Day(6, 30), _world.Ana.IdEmployee).Where(p => p.StartDate > Day(6, 30)));
+            Assert.Single(new WorkdayTypeBll(_world.UnitOfWork).GetAllCalendarEmployeesFromDate(Day(6, 30), _world.Ana.IdEmployee), p => p.StartDate > Day(6, 30));
             Assert.Equal(works.Id, _calendars.GetAllCalendarEmployeesForEmployeeWithTimeTable(_world.Ana.IdEmployee, 2025).Last().IdCalendar);
             Assert.Equal(new[] { _year2025, works }, _calendars.GetByEmployeesAndYear(new[] { _world.Ana }.ToList(), 2025));
             Assert.Same(_year2025, _calendars.GetDefaultCalendar(new[] { _year2025.Id, works.Id }.ToList()));

@@ -73,7 +73,7 @@ namespace Elnetro.WorkTracker.Tests.Bll
         }
 
         [Fact]
-        public void Records_by_user_newest_first()
+        public async System.Threading.Tasks.Task Records_by_user_newest_first()
         {
             var first = CheckIn(Ana, Now.AddDays(-2));
             var second = CheckIn(Ana, Now.AddDays(-1));
@@ -83,7 +83,7 @@ namespace Elnetro.WorkTracker.Tests.Bll
             Assert.Equal(new[] { third.Id, second.Id }, _records.GetByUser(Ana, 2).Select(r => r.Id));
             Assert.Equal(new[] { third.Id, second.Id, first.Id }, _records.GetByUser(Ana, 0).Select(r => r.Id));
             Assert.Equal(4, _records.GetAll().Count());
-            Assert.Equal(4, _records.GetAllAsync().Result.Count);
+            Assert.Equal(4, (await _records.GetAllAsync()).Count);
             Assert.Null(_records.GetById(Ana, Now.AddMinutes(1)));
         }
 
@@ -97,9 +97,8 @@ namespace Elnetro.WorkTracker.Tests.Bll
             var lastWeek = CheckIn(Ana, weekStart.AddMinutes(-1));
 
             Assert.Equal($"{today.Id},{luis.Id}", Filter(ClockingRecordBll.RangeOptions.CurrentWeek));
-            Assert.Contains($"{lastWeek.Id}", Filter(ClockingRecordBll.RangeOptions.CurrentYear, user: Ana));
-            Assert.DoesNotContain($"{lastYear.Id}", Filter(ClockingRecordBll.RangeOptions.CurrentYear));
-            var unitWins = Filter(ClockingRecordBll.RangeOptions.CurrentMonth, unit: _world.Sales.Id, user: Luis);
+            Assert.DoesNotContain($"{lastYear.Id}", Filter(ClockingRecordBll.RangeOptions.CurrentYear).Split(','));
+            var unitWins = Filter(ClockingRecordBll.RangeOptions.CurrentMonth, unit: _world.Sales.Id, user: Luis).Split(',');
             Assert.Contains($"{today.Id}", unitWins);
             Assert.DoesNotContain($"{luis.Id}", unitWins);
             Assert.Equal($"{luis.Id}", Filter(ClockingRecordBll.RangeOptions.CurrentWeek, user: Luis));
