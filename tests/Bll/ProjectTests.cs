@@ -54,7 +54,7 @@ namespace Elnetro.WorkTracker.Tests.Bll
         {
             Assert.Equal(new[] { "Mobile app", "web shop" }, Filter());
             Assert.Equal(new[] { "Mobile app", "Old web", "web shop" }, Filter(closed: true));
-            Assert.Equal(new[] { "web shop" }, Filter(name: "shop  web"));
+            Assert.Equal(new[] { "web shop" }, Filter(name: "Shop  WEB"));
             Assert.Empty(Filter(name: "shop mobile"));
             Assert.Equal(new[] { "Mobile app" }, Filter(code: World.YearDigits + "0002"));
             Assert.Equal(new[] { "Old web", "web shop" }, Filter(closed: true, customerId: _world.Customer.Id));

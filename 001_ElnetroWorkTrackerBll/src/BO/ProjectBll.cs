@@ -67,8 +67,8 @@ namespace Elnetro.WorkTracker.Bll.BO
                 // A name with spaces becomes several words and a project must contain every word;
                 // empty words from repeated spaces are dropped.
                 nameParts = name.IndexOf(' ') != -1
-                    ? name.Split(' ').Where(n => !string.IsNullOrWhiteSpace(n)).ToArray()
-                    : new[] { name };
+                    ? name.ToLower().Split(' ').Where(n => !string.IsNullOrWhiteSpace(n)).ToArray()
+                    : new[] { name.ToLower() };
             }
 
             var filterByName = nameParts.Any();
