@@ -57,17 +57,17 @@ namespace Elnetro.WorkTracker.Client
         }
 
         /// <summary>
-        /// Retries only on HttpRequestException, three times after the first attempt with 5 s
-        /// between, so up to 15 s of waiting. A false result, or any other exception type, returns
-        /// on the first attempt.
+        /// Retries on HttpRequestException, also when .Result wraps it in an AggregateException,
+        /// three times after the first attempt with 5 s between, so up to 15 s of waiting. A false
+        /// result, or any other exception type, returns on the first attempt.
         /// </summary>
         private static readonly Policy RetryPolicy = Policy
-            .Handle<HttpRequestException>()
+            .HandleInner<HttpRequestException>()
            .WaitAndRetry
               (
                 retryCount: 3,
                 sleepDurationProvider: (retryCount) => TimeSpan.FromSeconds(5),
-                onRetry: (exception, span, context) => Log.Write(Log.LogLevels.ERROR, nameof(LinkingManager), string.Format("{0}. Error: {1}", "GetUser", exception))
+                onRetry: (exception, span, context) => Log.Write(Log.LogLevels.ERROR, nameof(LinkingManager), string.Format("{0}. Error: {1}", context["MethodName"], exception))
             );
 
         public static bool CheckIn()

@@ -92,7 +92,9 @@ namespace Elnetro.WorkTracker.Common
             Info = 2,
             Warn = 3,
             Error = 4,
-            Fatal = 5
+            Fatal = 5,
+            INFO = Info,
+            ERROR = Error
         }
     }
 }
