@@ -131,6 +131,7 @@ namespace Elnetro.WorkTracker.Client
                 {
                     BeginInvoke((Action)(() =>
                     {
+                        Show();
                         WindowState = FormWindowState.Normal;
                         Activate();
                     }));

@@ -481,7 +481,11 @@ namespace Elnetro.WorkTracker.Stubs
 
         private void Restore(Snapshot snapshot)
         {
-            _tables.Clear();
+            foreach (var table in _tables.Values)
+            {
+                table.Clear();
+            }
+
             foreach (var table in snapshot.Tables)
             {
                 var list = Table(table.Key);

@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
 using System.Web;
 using System.Windows.Forms;
 using Elnetro.WorkTracker.Bll.BO;
@@ -215,6 +217,29 @@ namespace Elnetro.WorkTracker.Tests.Client
 
                 Assert.Equal("Linked user: ana@example.test", form.Controls.Find("LinkedUser", true).Single().Text);
                 Assert.EndsWith("(checked in)", form.Controls.Find("ElapsedTime", true).Single().Text);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void A_second_copy_of_the_program_brings_the_window_forward()
+        {
+            Linked(false);
+            var appGuid = typeof(FormMain).Assembly.GetCustomAttribute<GuidAttribute>().Value;
+            using (var form = new FormMain())
+            {
+                form.Show();
+                Application.DoEvents();
+                form.Hide();
+                var deadline = DateTime.Now.AddSeconds(10);
+                while (!form.Visible && DateTime.Now < deadline)
+                {
+                    new OtherInstanceEvent(appGuid).Signal();
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+
+                Assert.True(form.Visible);
                 form.Close();
             }
         }
