@@ -1,6 +1,9 @@
+using System;
 using System.Data.Common;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
+using System.Data.Entity.Migrations;
+using Elnetro.WorkTracker.Bll;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -72,10 +75,24 @@ namespace Elnetro.WorkTracker.Tests.Dal
         }
 
         [Fact]
-        public void RepositoryFor_gives_one_repository_per_type_over_the_same_context()
+        public void Every_migration_is_found_in_one_chain()
         {
-            using (var unitOfWork = new GenericUnitOfWorkEF(OfflineContext()))
+            var configurationType = typeof(WorkTrackerContext).Assembly.GetType("Elnetro.WorkTracker.DAL.DB.Migrations.Configuration");
+            var configuration = (DbMigrationsConfiguration)Activator.CreateInstance(configurationType, true);
+
+            var migrations = new DbMigrator(configuration).GetLocalMigrations().ToList();
+
+            Assert.Equal(76, migrations.Count);
+            Assert.Contains("201610031209549_AA", migrations);
+            Assert.Contains("201709011106441_DomainAD-DomainADRole_Delete", migrations);
+        }
+
+        [Fact]
+        public void The_factorys_unit_of_work_gives_one_repository_per_type_over_the_same_context()
+        {
+            using (var unitOfWork = UnitOfWorkFactory.Create())
             {
+                Database.SetInitializer<WorkTrackerContext>(null);
                 Assert.Same(unitOfWork.RepositoryFor<Customer>(), unitOfWork.RepositoryFor<Customer>());
                 var customers = unitOfWork.RepositoryFor<Customer>().Query(c => c.Id == 1).ToString();
                 var customerSet = unitOfWork.Set<Customer>();
