@@ -113,10 +113,13 @@ namespace Elnetro.WorkTracker.Tests.Bll
             var late = CheckIn(Luis, Now.AddMinutes(-30), Now.AddMinutes(5));
             var earliest = CheckIn(Ana, Now.AddMinutes(-60));
 
-            Assert.Equal($"{early.Id},{late.Id},{earliest.Id}", Filter(ClockingRecordBll.RangeOptions.CurrentWeek, "CheckIn-desc"));
-            Assert.Equal($"{late.Id},{early.Id},{earliest.Id}", Filter(ClockingRecordBll.RangeOptions.CurrentWeek, "Day-descending"));
-            Assert.Equal($"{early.Id}", Filter(ClockingRecordBll.RangeOptions.CurrentWeek, "Day-asc", 2, 1));
-            Assert.Throws<IndexOutOfRangeException>(() => Filter(ClockingRecordBll.RangeOptions.CurrentWeek, "CheckIn"));
+            var period = ClockingRecordBll.RangeOptions.Period;
+            DateTime? from = Now.AddDays(-1), to = Now.AddDays(1);
+
+            Assert.Equal($"{early.Id},{late.Id},{earliest.Id}", Filter(period, "CheckIn-desc", from: from, to: to));
+            Assert.Equal($"{late.Id},{early.Id},{earliest.Id}", Filter(period, "Day-descending", from: from, to: to));
+            Assert.Equal($"{early.Id}", Filter(period, "Day-asc", 2, 1, from: from, to: to));
+            Assert.Throws<IndexOutOfRangeException>(() => Filter(period, "CheckIn", from: from, to: to));
         }
 
         [Fact]
