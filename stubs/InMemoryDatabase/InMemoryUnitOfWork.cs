@@ -400,10 +400,11 @@ namespace Elnetro.WorkTracker.Stubs
             foreach (var relation in _model.Relations)
             {
                 var principals = Rows(relation.Principal).ToList();
+                var byKey = principals.ToDictionary(p => KeyOf(relation.Principal, p));
                 var pairs = relation.ForeignKey == null
                     ? _links.TryGetValue(relation, out var links) ? links.ToList() : new List<Tuple<object, object>>()
                     : Rows(relation.Dependent)
-                        .Select(d => Tuple.Create(principals.FirstOrDefault(p => KeyOf(relation.Principal, p) == ForeignKeyOf(relation, d)), d))
+                        .Select(d => Tuple.Create(byKey.TryGetValue(ForeignKeyOf(relation, d) ?? "", out var principal) ? principal : null, d))
                         .ToList();
                 Fill(relation.PrincipalNavigation, principals, pairs.Where(p => p.Item1 != null).ToLookup(p => p.Item1, p => p.Item2));
                 Fill(relation.DependentNavigation, Rows(relation.Dependent).ToList(), pairs.Where(p => p.Item1 != null).ToLookup(p => p.Item2, p => p.Item1));
