@@ -96,8 +96,8 @@ namespace Elnetro.WorkTracker.Stubs
                     Cascade = principalEnd.DeleteBehavior == OperationAction.Cascade
                 };
                 relation.ForeignKey = constraint?.ToProperties.Select(p => relation.Dependent.Type.GetProperty(p.Name)).ToArray();
-                relation.PrincipalNavigation = Navigation(relation, relation.Principal, principalEnd, types);
-                relation.DependentNavigation = Navigation(relation, relation.Dependent, dependentEnd, types);
+                relation.PrincipalNavigation = Navigation(relation, relation.Principal, principalEnd);
+                relation.DependentNavigation = Navigation(relation, relation.Dependent, dependentEnd);
                 if (relation.PrincipalNavigation != null)
                 {
                     relation.PrincipalNavigation.Inverse = relation.DependentNavigation;
@@ -114,11 +114,9 @@ namespace Elnetro.WorkTracker.Stubs
             return store;
         }
 
-        private static NavigationInfo Navigation(RelationInfo relation, EntityInfo owner, RelationshipEndMember fromEnd,
-            Dictionary<EntityType, EntityInfo> types)
+        private static NavigationInfo Navigation(RelationInfo relation, EntityInfo owner, RelationshipEndMember fromEnd)
         {
-            var navigation = types.Keys.First(t => types[t] == owner).NavigationProperties
-                .FirstOrDefault(n => n.FromEndMember == fromEnd);
+            var navigation = fromEnd.GetEntityType().NavigationProperties.FirstOrDefault(n => n.FromEndMember == fromEnd);
             if (navigation == null)
             {
                 return null;
