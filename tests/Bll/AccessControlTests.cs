@@ -80,7 +80,7 @@ namespace Elnetro.WorkTracker.Tests.Bll
             Assert.Equal("Administrator", logs.GetRoleName("r1"));
             Assert.Null(logs.GetRoleName("r2"));
             Assert.Same(first, logs.GetById(first.Id));
-            Assert.Equal(2, logs.GetAll(_world.Ana).Count());
+            Assert.Equal(2, logs.GetAll(_world.ReadBack(_world.Ana)).Count());
         }
     }
 }

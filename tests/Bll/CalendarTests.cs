@@ -25,17 +25,24 @@ namespace Elnetro.WorkTracker.Tests.Bll
             .OrderBy(p => p.StartDate).Select(p => $"{p.Calendar.Name.Split(' ')[0]}:{p.StartDate:MMdd}-{p.EndDate:MMdd}"));
 
         [Fact]
-        public void CloneCalendar_copies_timetables_and_non_working_days_under_a_new_name_it_refuses_if_used()
+        public void CloneCalendar_copies_timetables_exceptions_and_non_working_days_under_a_new_name_it_refuses_if_used()
         {
+            var summer = World.WeekTimeTable("Summer", 1, 8, 31, 8, 8, 15);
+            summer.CalendarId = _year2025.Id;
+            summer.ExceptionOverId = _year2025.CalendarTimeTables.Single().Id;
+            _world.Add(summer);
+
             var clone = _calendars.CloneCalendar(_year2025.Id, "Works 2025");
 
             var stored = _calendars.GetCalendarById(clone.Id);
             Assert.Equal("Works 2025", stored.Name);
-            Assert.Equal(5, stored.CalendarTimeTables.Single().TimeTableDays.Count);
+            var year = stored.CalendarTimeTables.Single(t => t.ExceptionOverId == null);
+            Assert.Equal(5, year.TimeTableDays.Count);
+            Assert.Equal("Summer", year.Exceptions.Single().Label);
             Assert.Equal(2, stored.CalendarNonWorkingDays.Count);
             var original = _calendars.GetCalendarById(_year2025.Id);
             Assert.Equal("Sales 2025", original.Name);
-            Assert.NotEqual(original.CalendarTimeTables.Single().Id, stored.CalendarTimeTables.Single().Id);
+            Assert.Same(summer, original.CalendarTimeTables.Single(t => t.ExceptionOverId == null).Exceptions.Single());
             Assert.Equal(2, original.CalendarNonWorkingDays.Count);
             Assert.Throws<ArgumentException>(() => _calendars.CloneCalendar(_year2025.Id, "Works 2025"));
         }
@@ -119,12 +126,13 @@ namespace Elnetro.WorkTracker.Tests.Bll
         }
 
         [Fact]
-        public void The_current_calendar_is_minus_one_without_one_and_minus_two_with_two()
+        public void The_current_calendar_is_found_on_its_last_day_and_is_minus_one_without_one_and_minus_two_with_two()
         {
             var today = DateTime.Today;
             Assert.Equal(-1, _calendars.GetUserCurrentCalendar(_world.Ana.IdEmployee).Id);
+            Assert.Empty(_calendars.GetTimeTableDayByEmployee(_world.Ana.IdEmployee));
 
-            _world.Assign(_world.Ana, _world.Calendar, today.AddDays(-1), today.AddDays(1));
+            _world.Assign(_world.Ana, _world.Calendar, today.AddDays(-1), today);
             Assert.Same(_world.Calendar, _calendars.GetUserCurrentCalendar(_world.Ana.IdEmployee));
             Assert.Equal(5, _calendars.GetTimeTableDayByEmployee(_world.Ana.IdEmployee).Count);
             Assert.Empty(_calendars.GetTimeTableDayByEmployee(Guid.NewGuid()));
@@ -149,9 +157,9 @@ namespace Elnetro.WorkTracker.Tests.Bll
             Assert.Empty(_calendars.GetNonWorkingDaysByEmployee(Guid.NewGuid(), 2024, 2025));
             Assert.Throws<Exception>(() => _calendars.GetNonWorkingDaysByEmployee(_world.Ana.IdEmployee, 2024));
             Assert.Throws<Exception>(() => _calendars.GetNonWorkingDaysByEmployee(Guid.NewGuid(), 2025));
-            var perEmployee = _calendars.GetNonWorkingDaysByEmployee(new[] { _world.Ana.IdEmployee, _world.Luis.IdEmployee }, 2025);
-            Assert.Equal(2, perEmployee[_world.Ana.IdEmployee].Count());
-            Assert.Equal(2, perEmployee.Count);
+            var asked = _calendars.GetNonWorkingDaysByEmployee(new[] { _world.Ana.IdEmployee }, 2025).Single();
+            Assert.Equal(_world.Ana.IdEmployee, asked.Key);
+            Assert.Equal(2, asked.Value.Count());
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Elnetro.WorkTracker.Bll.Emailing;
+using netDumbster.smtp;
 using Xunit;
 
 namespace Elnetro.WorkTracker.Tests.Bll
@@ -37,6 +38,27 @@ namespace Elnetro.WorkTracker.Tests.Bll
             message = EmailHelperBll.ToMailMessage(mail);
             Assert.Equal("", message.From.DisplayName);
             Assert.Empty(message.CC);
+        }
+
+        [Fact]
+        public void SendEmail_delivers_each_mail_over_the_configured_smtp_server_and_keeps_the_failures()
+        {
+            var good = new Mail { From = "app@example.test", To = "ana@example.test;luis@example.test", Subject = "Holidays", Body = "Approved", ImagesFullPathList = new List<string>() };
+            var bad = new Mail { From = "app@example.test", To = "not an address", Subject = "Broken", Body = "-", ImagesFullPathList = new List<string>() };
+
+            using (var server = SimpleSmtpServer.Start(48025))
+            {
+                new MailNotificationManager().SendEmail(new List<Mail> { bad, good });
+
+                var received = server.ReceivedEmail.Single();
+                Assert.Equal("Holidays", received.Subject);
+                Assert.Equal(new[] { "ana@example.test", "luis@example.test" }, received.ToAddresses.Select(a => a.Address));
+            }
+
+            Assert.Equal(1, good.TryNumber);
+            Assert.Null(good.LastException);
+            Assert.Equal(1, bad.TryNumber);
+            Assert.NotNull(bad.LastException);
         }
 
         [Fact]

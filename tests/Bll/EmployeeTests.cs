@@ -28,15 +28,15 @@ namespace Elnetro.WorkTracker.Tests.Bll
         }
 
         [Fact]
-        public void The_login_cache_misses_once_for_an_employee_stored_after_it_was_built()
+        public void The_login_cache_finds_at_once_an_employee_stored_after_it_was_built()
         {
             Assert.Same(_world.Ana, _employees.GetByLogin("ana@example.test"));
             var stranger = new Employee { IdEmployee = Guid.NewGuid(), EnterpriseEmail = "new@example.test", ERPCode = "X1" };
             stranger.IdManager = stranger.IdEmployee;
             _world.Add(stranger);
 
-            Assert.Null(_employees.GetByLogin("new@example.test"));
             Assert.Same(stranger, _employees.GetByLogin("new@example.test"));
+            Assert.Null(_employees.GetByLogin("nobody@example.test"));
         }
 
         [Fact]

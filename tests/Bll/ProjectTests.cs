@@ -140,7 +140,7 @@ namespace Elnetro.WorkTracker.Tests.Bll
             var tasks = new TaskBll(_world.UnitOfWork);
             _world.Add(new ProjectGroup { Name = "Builders", IdProject = _world.Project.Id, Employees = new List<Employee> { _world.Ana }, Tasks = new List<Task> { _world.Design, _world.Build } });
 
-            Assert.Equal(new[] { "Build", "Design", "Design" }, tasks.GetByEmployee(_world.Ana).Select(t => t.Name).OrderBy(n => n));
+            Assert.Equal(new[] { "Build", "Design", "Design" }, tasks.GetByEmployee(_world.ReadBack(_world.Ana)).Select(t => t.Name).OrderBy(n => n));
             Assert.Equal(new[] { "Build", "Design" }, tasks.GetByEmployeeAndProject(_world.Project.Id, _world.Ana.IdEmployee).Select(t => t.Name));
             _world.Build.ActivatedRow = false;
             Assert.Equal(new[] { "Design" }, tasks.GetByEmployeeAndProject(_world.Project.Id, _world.Ana.IdEmployee).Select(t => t.Name));

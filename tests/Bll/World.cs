@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
 using Elnetro.WorkTracker.Bll.BO;
 using Elnetro.WorkTracker.Entities;
 using Elnetro.WorkTracker.Stubs;
@@ -65,6 +67,12 @@ namespace Elnetro.WorkTracker.Tests.Bll
         }
 
         public void AddOne<T>(T row) where T : class => UnitOfWork.RepositoryFor<T>().Insert(row);
+
+        /// <summary>
+        /// The employee as another query reads it: another object for the same row.
+        /// </summary>
+        public Employee ReadBack(Employee employee) =>
+            UnitOfWork.RepositoryFor<Employee>().Query(e => e.IdEmployee == employee.IdEmployee).AsNoTracking().Single();
 
         public Employee NewEmployee(string name, string surname, string email, Employee manager, OrganizationalUnit unit = null)
         {

@@ -25,8 +25,8 @@ namespace Elnetro.WorkTracker.Bll.BO
 
         public IEnumerable<AccessLog> GetAll(Employee employee)
         {
-            // Compares the Employee reference in the query; the result is materialized.
-            return _unitOfWork.RepositoryFor<AccessLog>().Query(x => x.Employee == employee).ToList();
+            // Compares the employee's key in the query; the result is materialized.
+            return _unitOfWork.RepositoryFor<AccessLog>().Query(x => x.IdEmployee == employee.IdEmployee).ToList();
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace Elnetro.WorkTracker.Bll.BO
         /// <summary>
         /// Rejects a name already in use. The source is loaded untracked with its timetables,
         /// timetable days and non-working days, so inserting it with Id reset adds a new calendar
-        /// together with its children.
+        /// together with its children; cloned exceptions hang on the cloned timetables.
         /// </summary>
         public Calendar CloneCalendar(int idCalendar, string calendarName)
         {
@@ -55,6 +55,8 @@ namespace Elnetro.WorkTracker.Bll.BO
                 .Include(c => c.CalendarNonWorkingDays).Single();
             calendarToClone.Id = default(int);
             calendarToClone.Name = calendarName;
+            foreach (var timeTable in calendarToClone.CalendarTimeTables.Where(t => t.ExceptionOverId != null))
+                timeTable.Parent = calendarToClone.CalendarTimeTables.Single(t => t.Id == timeTable.ExceptionOverId);
             Repository.Insert(calendarToClone);
             this._unitOfWork.Save();
             return calendarToClone;
@@ -328,9 +330,9 @@ namespace Elnetro.WorkTracker.Bll.BO
         /// </summary>
         public Dictionary<Guid,IEnumerable<CalendarNonWorkingDays>> GetNonWorkingDaysByEmployee(IEnumerable<Guid> idEmployees, int year)
         {
-            // An employee appears if any assignment is in that year. All holidays of those
-            // calendars are returned, without trimming to the assignment dates.
-            return UnitOfWork.RepositoryFor<Employee>().Query(e => e.CalendarsEmployee.Any(ec => ec.Calendar.Year == year.ToString()), includes: "CalendarsEmployee,CalendarsEmployee.Calendar,CalendarsEmployee.Calendar.CalendarNonWorkingDays").ToList().ToDictionary(e => e.IdEmployee, e => e.CalendarsEmployee.Where(ce => ce.Calendar.Year == year.ToString()).SelectMany(ce => ce.Calendar.CalendarNonWorkingDays));
+            // An employee asked for appears if any assignment is in that year. All holidays of
+            // those calendars are returned, without trimming to the assignment dates.
+            return UnitOfWork.RepositoryFor<Employee>().Query(e => idEmployees.Contains(e.IdEmployee) && e.CalendarsEmployee.Any(ec => ec.Calendar.Year == year.ToString()), includes: "CalendarsEmployee,CalendarsEmployee.Calendar,CalendarsEmployee.Calendar.CalendarNonWorkingDays").ToList().ToDictionary(e => e.IdEmployee, e => e.CalendarsEmployee.Where(ce => ce.Calendar.Year == year.ToString()).SelectMany(ce => ce.Calendar.CalendarNonWorkingDays));
         }
 
         /// <summary>
@@ -415,11 +417,11 @@ namespace Elnetro.WorkTracker.Bll.BO
         public ICollection<CalendarTimeTableDay> GetTimeTableDayByEmployee(Guid idEmployee)
         {
             var returnValue = new List<CalendarTimeTableDay>();
-            // Relies on GetUserCurrentCalendar returning a sentinel Calendar rather than null; the
-            // sentinel's CalendarTimeTables must be non-null for this call to succeed.
+            // GetUserCurrentCalendar returns a sentinel Calendar rather than null; the sentinel has
+            // no timetables, so an employee with no current calendar gets the empty list.
             if (this.UnitOfWork.Set<Employee>().Find(idEmployee).IsNotNull())
             {
-                returnValue = this.GetUserCurrentCalendar(idEmployee).CalendarTimeTables.SelectMany(c => c.TimeTableDays).ToList();
+                returnValue = this.GetUserCurrentCalendar(idEmployee).CalendarTimeTables?.SelectMany(c => c.TimeTableDays).ToList() ?? returnValue;
             }
 
             return returnValue;
@@ -440,7 +442,7 @@ namespace Elnetro.WorkTracker.Bll.BO
 
         public Calendar GetUserCurrentCalendar(Guid idEmployee)
         {
-            var queryCalendars = _unitOfWork.RepositoryFor<CalendarEmployee>().Query(x => x.IdEmployee == idEmployee && x.StartDate <= DateTime.Now && x.EndDate >= DateTime.Now)
+            var queryCalendars = _unitOfWork.RepositoryFor<CalendarEmployee>().Query(x => x.IdEmployee == idEmployee && x.StartDate <= DateTime.Today && x.EndDate >= DateTime.Today)
                 .Include(x => x.Calendar)
                 .Include(x => x.Calendar.CalendarTimeTables)
                 .Include(x => x.Calendar.CalendarTimeTables.Select(c => c.TimeTableDays))

@@ -35,10 +35,13 @@ namespace Elnetro.WorkTracker.Bll.BO
         #region Public methods
         public Employee GetByLogin(string loginData)
         {
-            // On a miss, the cache is dropped so the next call reloads it. This call still returns
-            // null, so an employee added elsewhere is found only on a later call.
+            // On a miss, the cache is reloaded and searched again, so an employee added elsewhere
+            // is found.
             if (!ByLogin.TryGetValue(loginData, out Employee employee))
+            {
                 UpdateLogin();
+                ByLogin.TryGetValue(loginData, out employee);
+            }
             return employee;
         }
 

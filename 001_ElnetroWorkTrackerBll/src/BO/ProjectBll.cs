@@ -37,8 +37,7 @@ namespace Elnetro.WorkTracker.Bll.BO
             base.Insert(project);
         }
 
-        public Project GetByName(string name) => Policy.Execute(() => Repository.Get(x => string.Equals(x.Name, name, 
-                                                                                        StringComparison.CurrentCultureIgnoreCase))
+        public Project GetByName(string name) => Policy.Execute(() => Repository.Get(x => x.Name.ToLower() == name.ToLower())
                                                                         .SingleOrDefault());
 
         public IEnumerable<Project> GetByFilters(string sort, int page, int pageSize, string group, 

@@ -16,7 +16,7 @@ namespace Elnetro.WorkTracker.Bll.BO
             // Tasks in several of the employee's project groups appear once per group, since there
             // is no Distinct here; inactive tasks are included.
             return UnitOfWork.Set<Entities.Task>()
-                        .SelectMany(t => t.ProjectGroups.Where(p => p.Employees.Contains(employee)), (t, p) => new { t, p }).Select(m => m.t)
+                        .SelectMany(t => t.ProjectGroups.Where(p => p.Employees.Any(x => x.IdEmployee == employee.IdEmployee)), (t, p) => new { t, p }).Select(m => m.t)
                         .ToList();
         }
 
