@@ -29,7 +29,11 @@ namespace Elnetro.WorkTracker.Client
             buttons.Controls.Add(NewButton("Link", () => StartLinking(_linking.Link)));
             buttons.Controls.Add(NewButton("Unlink", () => StartLinking(_linking.Unlink)));
             buttons.Controls.Add(NewButton("Check in", () => Report(LinkingManager.CheckIn(), "Checked in.", "Check-in refused.")));
-            buttons.Controls.Add(NewButton("Check out", () => Report(LinkingManager.CheckOut(DateTime.Now.TimeOfDay), "Checked out.", "Check-out refused.")));
+            buttons.Controls.Add(NewButton("Check out", () =>
+            {
+                SaveElapsedTime();
+                Report(LinkingManager.CheckOut(DateTime.Now.TimeOfDay), "Checked out.", "Check-out refused.");
+            }));
             var labels = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, FlowDirection = FlowDirection.TopDown };
             labels.Controls.AddRange(new Control[] { _user, _lastCheckIn, _elapsed, _status });
             Controls.Add(_linking);
@@ -42,12 +46,7 @@ namespace Elnetro.WorkTracker.Client
                 _status.Text = e.Result ? $"{e.Action} done." : $"{e.Action} failed: {e.ErrorCode} {e.ErrorMessage}";
                 ShowState();
             };
-            _elapsedTimer.Tick += (sender, e) => Try(() =>
-            {
-                var elapsed = DateTime.Now - _activeCheckIn.CheckIn;
-                LinkingManager.SaveElapsedTime(TimeSpan.FromSeconds(Math.Floor(elapsed.TotalSeconds)));
-                ShowElapsedTime();
-            });
+            _elapsedTimer.Tick += (sender, e) => Try(SaveElapsedTime);
             Load += (sender, e) =>
             {
                 ShowState();
@@ -95,8 +94,22 @@ namespace Elnetro.WorkTracker.Client
                 _lastCheckIn.Text = "Last check-in: " + (last == null ? "none" : last.CheckIn.ToString("g") + (last.CheckOut == null ? "" : ", out at " + last.CheckOut.Value.ToString("g")));
                 _activeCheckIn = last != null && LinkingManager.IsActiveCheck() ? last : null;
                 _elapsedTimer.Enabled = _activeCheckIn != null;
-                ShowElapsedTime();
+                SaveElapsedTime();
             });
+        }
+
+        /// <summary>
+        /// The span that Check out sends is the one saved here: the whole seconds since the open
+        /// check-in.
+        /// </summary>
+        private void SaveElapsedTime()
+        {
+            if (_activeCheckIn != null)
+            {
+                LinkingManager.SaveElapsedTime(TimeSpan.FromSeconds(Math.Floor((DateTime.Now - _activeCheckIn.CheckIn).TotalSeconds)));
+            }
+
+            ShowElapsedTime();
         }
 
         private void ShowElapsedTime()

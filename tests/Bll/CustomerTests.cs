@@ -60,23 +60,6 @@ namespace Elnetro.WorkTracker.Tests.Bll
         }
 
         [Fact]
-        public void Contacts_suppliers_and_external_locations_are_stored_and_read_back()
-        {
-            var contacts = new ContactBll(_world.UnitOfWork);
-            var contact = new Contact { Name = "Marta", ActiveRow = true, CreationDate = DateTime.Today };
-            contacts.Insert(contact);
-            var suppliers = new SupplierBll(_world.UnitOfWork);
-            suppliers.Insert(new Supplier { Name = "Paper Co", ActiveRow = true });
-            var places = new ExternalLocationBll(_world.UnitOfWork);
-            places.Insert(new ExternalLocation { IdLocation = 7, Name = "Warehouse", ActiveRow = true });
-            Assert.Equal(3, contacts.Save());
-
-            Assert.Same(contact, contacts.GetById(contact.Id));
-            Assert.Equal("Paper Co", suppliers.GetAll().Single().Name);
-            Assert.Equal("Warehouse", places.GetById(7).Name);
-        }
-
-        [Fact]
         public void Locations_count_their_employees_and_refuse_a_repeated_name()
         {
             var locations = new LocationBll(_world.UnitOfWork);

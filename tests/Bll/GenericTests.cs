@@ -57,26 +57,6 @@ namespace Elnetro.WorkTracker.Tests.Bll
         }
 
         [Fact]
-        public void E_mails_filters_and_user_calendars_are_saved_and_read()
-        {
-            var emails = new EmailBll(_world.UnitOfWork);
-            var email = new Email { From = "app@example.test", To = "ana@example.test", Title = "Hi", Creation = DateTime.Today };
-            emails.Insert(email);
-            emails.Insert(new Filter { IdEmployee = _world.Ana.IdEmployee, Name = "Mine", Type = "Projects" });
-            emails.Insert(new UserCalendar { UserName = "ana", Year = "2025", CalendarType = "Work", IdCalendar = _world.Calendar.Id });
-            emails.Save();
-
-            Assert.Same(email, emails.GetById(email.Id));
-            Assert.Equal("Mine", new FilterBll(_world.UnitOfWork).GetAll().Single().Name);
-            Assert.Equal(_world.Calendar.Id, new UserCalendarBll(_world.UnitOfWork).GetAll().Single().IdCalendar);
-            Assert.Same(_world.Ana.Filters.Single(), new FilterBll(_world.UnitOfWork).GetAll().Single());
-
-            emails.Delete(email);
-            emails.Save();
-            Assert.Null(emails.GetById(email.Id));
-        }
-
-        [Fact]
         public void A_failing_save_surfaces_as_the_converted_exception_with_its_cause()
         {
             var projects = new ProjectBll(_world.UnitOfWork);

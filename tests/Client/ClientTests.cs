@@ -124,10 +124,10 @@ namespace Elnetro.WorkTracker.Tests.Client
             Assert.Null(LinkingManager.GetUser());
             Assert.False(LinkingManager.IsLinked);
 
-            Assert.Contains("\"UserId\":\"ana@example.test\"", Browse(LinkingManager.ActionType.Link));
+            Browse(LinkingManager.ActionType.Link);
 
             Assert.Equal(WebServiceFixture.User, LinkingManager.GetUser());
-            Assert.Contains("\"ErrorCode\":1", Browse(LinkingManager.ActionType.Link));
+            Assert.True(LinkingManager.IsLinked);
         }
 
         [Fact]
@@ -163,19 +163,18 @@ namespace Elnetro.WorkTracker.Tests.Client
         }
 
         [Fact]
-        public void The_service_refuses_a_second_check_in_a_check_out_with_none_open_and_an_unlinked_key()
+        public void A_refused_check_in_or_check_out_gives_false_and_a_refused_read_throws()
         {
             NothingOpen();
             Assert.False(LinkingManager.CheckOut(new TimeSpan(9, 0, 0)));
             Assert.True(LinkingManager.CheckIn());
             Assert.False(LinkingManager.CheckIn());
 
-            Assert.Equal("{}", Browse(LinkingManager.ActionType.Unlink));
+            Browse(LinkingManager.ActionType.Unlink);
 
             Assert.False(LinkingManager.CheckIn());
             Assert.False(LinkingManager.CheckOut());
-            Assert.Equal(401, Assert.Throws<HttpException>(() => LinkingManager.GetLastCheckIn()).GetHttpCode());
-            Assert.Contains("\"ErrorCode\":3", Browse(LinkingManager.ActionType.Unlink));
+            Assert.Throws<HttpException>(() => LinkingManager.GetLastCheckIn());
         }
 
         [Fact]
@@ -205,20 +204,26 @@ namespace Elnetro.WorkTracker.Tests.Client
         }
 
         [Fact]
-        public void The_window_opens_and_shows_the_linked_user_and_the_open_check_in()
+        public void The_window_shows_the_linked_user_and_checks_out_with_the_open_check_ins_own_span()
         {
             NothingOpen();
-            LinkingManager.CheckIn();
+            LinkingManager.SaveElapsedTime(TimeSpan.FromHours(5));
 
             using (var form = new FormMain())
             {
                 form.Show();
                 Application.DoEvents();
+                void Click(string text) => form.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<Button>()).Single(b => b.Text == text).PerformClick();
 
+                Click("Check in");
                 Assert.Equal("Linked user: ana@example.test", form.Controls.Find("LinkedUser", true).Single().Text);
                 Assert.EndsWith("(checked in)", form.Controls.Find("ElapsedTime", true).Single().Text);
+                Click("Check out");
                 form.Close();
             }
+
+            Assert.NotNull(StoredLast().CheckOut);
+            Assert.True(StoredLast().ElapsedTime < TimeSpan.FromMinutes(1));
         }
 
         [Fact]

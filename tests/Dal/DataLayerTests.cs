@@ -75,7 +75,7 @@ namespace Elnetro.WorkTracker.Tests.Dal
         }
 
         [Fact]
-        public void Every_migration_is_found_in_one_chain()
+        public void The_migrations_that_have_their_code_are_found_in_one_chain()
         {
             var configurationType = typeof(WorkTrackerContext).Assembly.GetType("Elnetro.WorkTracker.DAL.DB.Migrations.Configuration");
             var configuration = (DbMigrationsConfiguration)Activator.CreateInstance(configurationType, true);
