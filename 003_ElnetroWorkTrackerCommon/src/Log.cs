@@ -26,8 +26,8 @@ namespace Elnetro.WorkTracker.Common
         public static void WriteEx(LogLevels severity, string title, string message, [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0, params object[] args)
         {
             // Args given after the caller-info parameters fill those parameters first, so callers
-            // must name them to reach args.
-            var text = string.Format(message, args);
+            // must name them to reach args. With no args the message is used as is.
+            var text = args.Length == 0 ? message : string.Format(message, args);
             if (severity == LogLevels.Debug || severity == LogLevels.Error)
             {
                 Write(severity, title, string.Format("[{0}-{1} ({2})] {3}", memberName, sourceFilePath, sourceLineNumber, text));

@@ -88,6 +88,13 @@ namespace Elnetro.WorkTracker.Tests.Bll
             Assert.Equal(136, difference);
             Assert.False(workdayTypes.IsCompatibleWithWorkdayType(_world.FullTime.Id, _year2025.Id, 135.9, out _));
             Assert.Throws<InvalidOperationException>(() => _calendars.GetCalendarProductiveHours(999));
+
+            var shortFridays = _world.NewCalendar("Short Fridays", 2025);
+            var days = shortFridays.CalendarTimeTables.Single().TimeTableDays;
+            days.Single(d => d.DayOfWeek == DayOfWeek.Friday).EndTime2 = TimeSpan.FromHours(16);
+            days.Add(new CalendarTimeTableDay { DayOfWeek = DayOfWeek.Saturday });
+            _world.UnitOfWork.Save();
+            Assert.Equal(259 * 8 - 52 * 2 - 22 * 6, _calendars.GetCalendarProductiveHours(shortFridays.Id));
         }
 
         [Fact]

@@ -28,7 +28,7 @@ namespace Elnetro.WorkTracker.Tests.Bll
         }
 
         [Fact]
-        public void The_login_cache_finds_at_once_an_employee_stored_after_it_was_built()
+        public void The_login_cache_finds_at_once_an_employee_stored_or_changed_after_it_was_built()
         {
             Assert.Same(_world.Ana, _employees.GetByLogin("ana@example.test"));
             var stranger = new Employee { IdEmployee = Guid.NewGuid(), EnterpriseEmail = "new@example.test", ERPCode = "X1" };
@@ -37,6 +37,12 @@ namespace Elnetro.WorkTracker.Tests.Bll
 
             Assert.Same(stranger, _employees.GetByLogin("new@example.test"));
             Assert.Null(_employees.GetByLogin("nobody@example.test"));
+
+            var fired = _world.ReadBack(_world.Ana);
+            fired.FireDate = DateTime.Today;
+            _employees.Update(fired);
+            _employees.Save();
+            Assert.Equal(DateTime.Today, _employees.GetByLogin("ana@example.test").FireDate);
         }
 
         [Fact]

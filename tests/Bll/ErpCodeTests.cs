@@ -25,6 +25,10 @@ namespace Elnetro.WorkTracker.Tests.Bll
             Assert.Equal(World.YearDigits + "0002", _codes.GetNextCodeForProject());
             Assert.Equal(World.YearDigits + "0001", _codes.GetNextERPCodeForOrginaztionalUnit());
             Assert.Equal("990001", _codes.GetNextERPCode(new DateTime(1999, 1, 1)));
+
+            _world.UnitOfWork.RepositoryFor<Project>().Insert(new Project { Name = "Skipped", ERPCode = World.YearDigits + "0005", IdCustomer = _world.Customer.Id });
+            _world.UnitOfWork.Save();
+            Assert.Equal(World.YearDigits + "0006", _codes.GetNextCodeForProject());
         }
 
         [Fact]

@@ -43,6 +43,9 @@ namespace Elnetro.WorkTracker.Tests.Common
             Assert.Empty(People.SearchCompare(p => p.Name, "Juana"));
             Assert.Equal(3, People.SearchCompare(p => p.Name, "").Count());
             Assert.Equal(3, People.SearchCompare(p => p.Name, null).Count());
+            var unnamed = new[] { new Person(), People[2] };
+            Assert.Equal(new[] { "Ana" }, unnamed.SearchCompare(p => p.Name, "ana").Select(p => p.Name));
+            Assert.Equal(2, unnamed.SearchCompare(p => p.Name, "").Count());
         }
 
         [Fact]
@@ -199,7 +202,7 @@ namespace Elnetro.WorkTracker.Tests.Common
             Log.Write(Log.LogLevels.Warn, "Title", "stray {brace}", 1);
             Log.WriteDB(Log.LogLevels.Info, "Db", "below the Fennefen-DB level");
             Log.WriteDB(Log.LogLevels.Error, "Db", "{0} failed", "save");
-            Log.WriteEx(Log.LogLevels.Error, "Ex", "broken");
+            Log.WriteEx(Log.LogLevels.Error, "Ex", "broken {brace}");
             Log.Write((Log.LogLevels)9, "Title", "no such level");
 
             var events = memory.GetEvents();
@@ -209,7 +212,7 @@ namespace Elnetro.WorkTracker.Tests.Common
             Assert.Equal("Title: stray brace", events[1].RenderedMessage);
             Assert.Equal("Db: save failed", events[2].RenderedMessage);
             Assert.StartsWith("Ex: [Log_writes_through_the_configured_Fennefen_loggers-", events[3].RenderedMessage);
-            Assert.EndsWith("] broken", events[3].RenderedMessage);
+            Assert.EndsWith("] broken {brace}", events[3].RenderedMessage);
         }
     }
 }

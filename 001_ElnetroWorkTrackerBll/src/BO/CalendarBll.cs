@@ -289,10 +289,9 @@ namespace Elnetro.WorkTracker.Bll.BO
                                     hoursInWorkingDays += (currentWeek.EndTime2.Value - currentWeek.InitTime2.Value).TotalHours;
                                 }
                             }
-                            // Tracks the smallest non-zero total over scheduled days. A zero total
-                            // is never kept, because zero also marks "not set yet", so the next
-                            // day overwrites it.
-                            if (dayMinLaborHoursOnWholeDay < minLaborHoursPerDay || minLaborHoursPerDay == 0)
+                            // Tracks the smallest non-zero total over scheduled days. A day with no
+                            // hours is skipped, because zero also marks "not set yet".
+                            if (dayMinLaborHoursOnWholeDay > 0 && (dayMinLaborHoursOnWholeDay < minLaborHoursPerDay || minLaborHoursPerDay == 0))
                             {
                                 minLaborHoursPerDay = dayMinLaborHoursOnWholeDay;
                             }

@@ -15,12 +15,12 @@ namespace Elnetro.WorkTracker.Bll.BO
 
         /// <summary>
         /// The login cache is static, so it is shared by every EmployeeBll instance. It is built
-        /// lazily from all employees, keyed by EnterpriseEmail, and ToDictionary throws if two
-        /// employees share one.
+        /// lazily from all employees, keyed by EnterpriseEmail ignoring case, and ToDictionary
+        /// throws if two employees share one.
         /// </summary>
         private static Dictionary<string, Employee> _byLogin;
         private Dictionary<string, Employee> ByLogin => _byLogin ?? (_byLogin = Repository.Get(null, null, "")
-                        .ToDictionary(k => k.EnterpriseEmail));
+                        .ToDictionary(k => k.EnterpriseEmail, StringComparer.OrdinalIgnoreCase));
 
         #region Override methods
         // Insert method override
@@ -28,6 +28,19 @@ namespace Elnetro.WorkTracker.Bll.BO
         {
             base.Insert(entity);
             // Clears the login cache so the inserted employee becomes visible to GetByLogin.
+            UpdateLogin();
+        }
+
+        // Update and Delete clear the login cache too, so GetByLogin gives no stale employee.
+        public override void Update<TEntity>(TEntity entity)
+        {
+            base.Update(entity);
+            UpdateLogin();
+        }
+
+        public override void Delete<TEntity>(TEntity entity)
+        {
+            base.Delete(entity);
             UpdateLogin();
         }
         #endregion

@@ -94,8 +94,8 @@ namespace Elnetro.WorkTracker.Bll.BO
             return ERPCode;
         }
         /// <summary>
-        /// Uses today's date, not a passed date, and numbers by count of existing codes, so a gap
-        /// or deleted code causes a repeat of an existing value.
+        /// Uses today's date, not a passed date, and numbers after the highest six-character code
+        /// of the year, so a gap or deleted code repeats no existing value.
         /// </summary>
         public string GetNextCodeForProject()
         {
@@ -107,8 +107,10 @@ namespace Elnetro.WorkTracker.Bll.BO
 
             var projectRepo = UnitOfWork.RepositoryFor<Project>();
 
-            ERPCodeDigitsUntilNow = projectRepo
-                .Query(f => f.ERPCode.StartsWith(yearDigits)).Count();
+            var lastCode = projectRepo
+                .Query(f => f.ERPCode.StartsWith(yearDigits) && f.ERPCode.Length == 6).Max(f => f.ERPCode);
+            if (lastCode.IsNotEmpty())
+                int.TryParse(lastCode.Substring(2, 4), out ERPCodeDigitsUntilNow);
             ERPCodeDigitsUntilNow++;
 
             var ERPCodeToSetString = ERPCodeDigitsUntilNow.ToString().PadLeft(4, '0');

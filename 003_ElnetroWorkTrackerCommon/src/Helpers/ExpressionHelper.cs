@@ -22,7 +22,8 @@ namespace Elnetro.WorkTracker.Common.Helpers
             Func<Expression, Expression> toLowerMethodExp = (e1) => Expression.Call(e1, typeof(string).GetMethod("ToLower", new Type[0]));
 
             Expression searchToLower_e2 = Expression.Constant((search ?? "").ToLower());
-            Expression member_e1 = Expression.PropertyOrField(x, propInfo.Name);
+            // A null member is searched as an empty string.
+            Expression member_e1 = Expression.Coalesce(Expression.PropertyOrField(x, propInfo.Name), Expression.Constant(""));
 
             // Each character in from maps to the same position in to; positions past the end of to
             // are removed. Both sides get the same replacements, so matching ignores accents, case
