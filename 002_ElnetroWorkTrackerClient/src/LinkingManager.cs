@@ -326,8 +326,11 @@ namespace Elnetro.WorkTracker.Client
                     return null;
                 }
 
-                // A body of "null" or one without Id gives a null result. Other non-success
-                // statuses still reach this parse.
+                // Other non-success statuses throw, as in GetLastCheckInInternal.
+                if (!response.IsSuccessStatusCode)
+                    throw new HttpException((int)response.StatusCode, response.ReasonPhrase);
+
+                // A body of "null" or one without Id gives a null result.
                 object result = ((dynamic)JsonConvert.DeserializeObject(response.Content.ReadAsStringAsync().Result))?.Id;
 
                 Log.Write(Log.LogLevels.INFO, nameof(LinkingManager), $"{nameof(GetUserInternal)}. End: {result}");
@@ -357,7 +360,7 @@ namespace Elnetro.WorkTracker.Client
                 return _clientConfiguration.MUID;
             }
 
-            using (var rk = Registry.CurrentUser.OpenSubKey(elnetroPath))
+            using (var rk = Registry.CurrentUser.OpenSubKey(elnetroPath, true))
             {
                 if (rk == null) return null;
 
@@ -367,8 +370,8 @@ namespace Elnetro.WorkTracker.Client
                 // The key is saved to the config file before the registry key is deleted, so a
                 // failed delete cannot lose it.
                 SaveMachineKey(storedKey);
-                // Deleting the subkey also removes the ElapsedTime value kept under the same path.
-                Registry.CurrentUser.DeleteSubKey(elnetroPath);
+                // Only the key's value is deleted; the ElapsedTime value under the same path stays.
+                rk.DeleteValue(machineKeyKeyName);
 
                 return storedKey;
             }

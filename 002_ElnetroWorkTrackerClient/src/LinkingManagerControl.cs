@@ -135,13 +135,16 @@ namespace Elnetro.WorkTracker.Client
                         args.ErrorMessage = splitTitle[2].Trim();
                     }
                 }
-
-                OnActionCompleted(args);
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
+                // A final page that can't be read still completes the action, as a failure.
+                args.Result = false;
+                args.ErrorMessage = ex.Message;
             }
+
+            OnActionCompleted(args);
         }
 
         public void ClearCookies()

@@ -43,7 +43,8 @@ namespace Elnetro.WorkTracker.Client
                 {
                     // Zero timeout tests without blocking; false means another copy owns the
                     // mutex.
-                    if (!mutex.WaitOne(0, false))
+                    hasHandle = mutex.WaitOne(0, false);
+                    if (!hasHandle)
                     {
                         var eventWaitHandle = new OtherInstanceEvent(AppGuid);
                         eventWaitHandle.Signal();
@@ -56,8 +57,11 @@ namespace Elnetro.WorkTracker.Client
                 catch (AbandonedMutexException)
                 {
                     // An abandoned mutex still passes ownership to this thread, so it must be
-                    // released.
+                    // released, and this copy starts as the only one.
                     hasHandle = true;
+                    Application.EnableVisualStyles();
+                    Application.SetCompatibleTextRenderingDefault(false);
+                    Application.Run(new FormMain());
                 }
                 finally
                 {

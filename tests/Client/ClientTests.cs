@@ -106,7 +106,7 @@ namespace Elnetro.WorkTracker.Tests.Client
 
                 Assert.Equal("older-key", domain.GetData("key"));
                 Assert.Equal("{\"MUID\":\"older-key\"}", File.ReadAllText(ConfigPath));
-                Assert.Null(Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Elnetro"));
+                Assert.Null(Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Elnetro").GetValue("MUID"));
             }
             finally
             {
