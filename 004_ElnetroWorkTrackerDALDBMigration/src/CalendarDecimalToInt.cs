@@ -8,10 +8,9 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
         public override void Up()
         {
             // Moves every employee assignment into a new backup table and empties
-            // CalendarEmployees, so the later conversion of IdCalendar runs on an empty table. Up
-            // never copies the rows back, and Down leaves the backup table in place. The CREATE
-            // fails if the backup table already exists. The INSERT fails if any IdCalendar is
-            // outside the int range.
+            // CalendarEmployees, so the later conversion of IdCalendar runs on an empty table. The
+            // end of Up copies the rows back and drops the backup table. The INSERT fails if any
+            // IdCalendar is outside the int range.
             Sql(@"
                 CREATE TABLE [dbo].[CalendarEmployees_backup](
 	                [IdEmpleado] [uniqueidentifier] NOT NULL,
@@ -101,11 +100,18 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
             // ExceptionOverId cannot be deleted until that reference is cleared.
             AddForeignKey("dbo.CalendarTimeTables", "ExceptionOverId", "dbo.CalendarTimeTables", "Id");
             AddForeignKey("dbo.CalendarTimeTableDay", "TimeTableId", "dbo.CalendarTimeTables", "Id", cascadeDelete: true);
+
+            Sql(@"
+                INSERT INTO [dbo].[CalendarEmployees] (IdEmpleado, IdCalendar)
+                    SELECT IdEmpleado, IdCalendar from [dbo].[CalendarEmployees_backup]
+
+                DROP TABLE [dbo].[CalendarEmployees_backup]
+            ");
         }
         
         /// <summary>
         /// Reverses Up in the opposite order. Widening int to decimal(18,0) cannot overflow. It
-        /// does not recreate the dropped default constraints or restore rows from the backup table.
+        /// does not recreate the dropped default constraints.
         /// </summary>
         public override void Down()
         {

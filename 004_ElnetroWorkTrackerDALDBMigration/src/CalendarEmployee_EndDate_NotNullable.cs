@@ -8,7 +8,8 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
         public override void Up()
         {
             // Making EndDate required fails if any existing row still has a null end date, so
-            // those rows must be filled first.
+            // those rows first end on the last day of the year they start in.
+            Sql("UPDATE dbo.CalendarEmployees SET EndDate = DATEADD(day, -1, DATEADD(year, DATEDIFF(year, 0, StartDate) + 1, 0)) WHERE EndDate IS NULL");
             AlterColumn("dbo.CalendarEmployees", "EndDate", c => c.DateTime(nullable: false));
         }
         

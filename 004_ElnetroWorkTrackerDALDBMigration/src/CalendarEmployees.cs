@@ -42,6 +42,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
             DropTable("dbo.CalendarEmployees");
             // Only possible once the new table is dropped, which frees the name.
             RenameTable("dbo.CalendarEmployeesOld", "CalendarEmployees");
+            AddForeignKey("dbo.CalendarEmployees", "IdCalendar", "dbo.Calendar", "Id", cascadeDelete: true);
 
         }
     }

@@ -139,13 +139,14 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
             CreateIndex("dbo.CalendarWorkday", "WorkWeekId");
             CreateIndex("dbo.CalendarWorkday", "WorkdayTypeId");
             CreateIndex("dbo.CalendarTimeTableDay", new[] { "WorkWeekId", "DayOfWeek" }, unique: true, name: "CalendarTimeTableDay");
+            // The plural names come back before the foreign keys that refer to them.
+            RenameTable(name: "dbo.CalendarWorkdayType", newName: "CalendarWorkdayTypes");
+            RenameTable(name: "dbo.CalendarWorkday", newName: "CalendarWorkdays");
+            RenameTable(name: "dbo.CalendarWorkWeek", newName: "CalendarWorkWeeks");
             AddForeignKey("dbo.CalendarTimeTableDay", "WorkWeekId", "dbo.CalendarWorkWeeks", "Id", cascadeDelete: true);
             AddForeignKey("dbo.CalendarWorkdays", "WorkWeekId", "dbo.CalendarWorkWeeks", "Id", cascadeDelete: true);
             AddForeignKey("dbo.CalendarWorkdays", "WorkdayTypeId", "dbo.CalendarWorkdayTypes", "Id", cascadeDelete: true);
             AddForeignKey("dbo.CalendarTimeTables", "ExceptionOverId", "dbo.CalendarTimeTables", "Id");
-            RenameTable(name: "dbo.CalendarWorkdayType", newName: "CalendarWorkdayTypes");
-            RenameTable(name: "dbo.CalendarWorkday", newName: "CalendarWorkdays");
-            RenameTable(name: "dbo.CalendarWorkWeek", newName: "CalendarWorkWeeks");
             // Removes the helper created at the start of Up.
             DropStoredProcedure("sp_DropDefaultConstraintFor");
         }

@@ -25,8 +25,8 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        WorkdayTypeId = c.Decimal(nullable: false, precision: 18, scale: 0),
-                        TimeTableId = c.Int(nullable: false),
+                        WorkdayTypeId = c.Int(nullable: false),
+                        TimeTableId = c.Decimal(nullable: false, precision: 18, scale: 0),
                         WorkWeekId = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => t.Id)
@@ -53,9 +53,16 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
             // Non-nullable with no default, so existing timetable rows get the provider's zero
             // value, which matches no workday type id.
             AddColumn("dbo.CalendarTimeTables", "WorkdayTypeId", c => c.Int(nullable: false));
-            // Non-nullable with no default, so existing days get a work week id that points at no
-            // row, and adding the foreign key below can fail while such rows remain.
+            // Each existing timetable gets a work week with its own id, and its days move to that
+            // week, so no day points at a missing week when the foreign key below is added.
             AddColumn("dbo.CalendarTimeTableDay", "WorkWeekId", c => c.Int(nullable: false));
+            Sql(@"
+                SET IDENTITY_INSERT [dbo].[CalendarWorkWeeks] ON
+                INSERT INTO [dbo].[CalendarWorkWeeks] (Id) SELECT Id FROM [dbo].[CalendarTimeTables]
+                SET IDENTITY_INSERT [dbo].[CalendarWorkWeeks] OFF
+
+                UPDATE [dbo].[CalendarTimeTableDay] SET WorkWeekId = TimeTableId
+            ");
             CreateIndex("dbo.CalendarTimeTableDay", "WorkWeekId");
             // The key is added after the column and its index, so it cannot reference a column
             // that does not exist yet.

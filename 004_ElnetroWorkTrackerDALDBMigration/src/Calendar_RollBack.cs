@@ -32,6 +32,8 @@ using System.Data.Entity.Migrations;
             // The new columns are added before their indexes and foreign keys, because those can
             // only be created on columns that already exist.
             AddColumn("dbo.CalendarTimeTableDay", "TimeTableId", c => c.Decimal(nullable: false, precision: 18, scale: 0));
+            // Each day takes the timetable of a workday in its work week.
+            Sql(@"UPDATE d SET TimeTableId = w.TimeTableId FROM [dbo].[CalendarTimeTableDay] d JOIN [dbo].[CalendarWorkday] w ON w.WorkWeekId = d.WorkWeekId");
             AddColumn("dbo.CalendarTimeTables", "CalendarId", c => c.Decimal(nullable: false, precision: 18, scale: 0));
             // This column is nullable, so a time table with no override stores null and has no
             // exception parent.
@@ -101,6 +103,16 @@ using System.Data.Entity.Migrations;
             // WorkWeekId has to exist before the unique index on WorkWeekId and DayOfWeek is
             // recreated below.
             AddColumn("dbo.CalendarTimeTableDay", "WorkWeekId", c => c.Decimal(nullable: false, precision: 18, scale: 0));
+            // Each timetable gets a work week with its own id and a workday that joins the two,
+            // and its days move to that week before TimeTableId is dropped.
+            Sql(@"
+                SET IDENTITY_INSERT [dbo].[CalendarWorkWeek] ON
+                INSERT INTO [dbo].[CalendarWorkWeek] (Id) SELECT Id FROM [dbo].[CalendarTimeTables]
+                SET IDENTITY_INSERT [dbo].[CalendarWorkWeek] OFF
+
+                INSERT INTO [dbo].[CalendarWorkday] (TimeTableId, WorkWeekId) SELECT Id, Id FROM [dbo].[CalendarTimeTables]
+                UPDATE [dbo].[CalendarTimeTableDay] SET WorkWeekId = TimeTableId
+            ");
             DropForeignKey("dbo.CalendarTimeTables", "CalendarId", "dbo.Calendar");
             DropForeignKey("dbo.CalendarTimeTableDay", "TimeTableId", "dbo.CalendarTimeTables");
             DropForeignKey("dbo.CalendarTimeTables", "ExceptionOverId", "dbo.CalendarTimeTables");

@@ -35,6 +35,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
             this.Sql("DELETE erp_FichasEmpleados where IdUser in (\r\n                'A8268C7A-185C-4701-9CC0-5BF9DD984BD4',\r\n                '66656BCB-0D06-4421-9F43-C0AAD35DE461',\r\n                'CBD780DE-2331-4A2F-A6E7-D29941A6BE40',\r\n                '154EA2AE-D779-4E61-BC94-0E460F33A6F4',\r\n                '6DD2F30F-9181-4ECB-B5C5-1C84014A0338',\r\n                '25454256-0266-469A-838E-2968BFCCDE51',\r\n                'BA7E6AFE-F017-4E34-BE4A-88F9F37751EE',\r\n                '7BFDC962-EBEE-429E-81CF-B61123A745CB'\r\n            )");
             this.Sql("DELETE erp_ImputacionHoras where IdEmpleado in (\r\n                '9679AB4F-5FE4-4F36-A3E8-EDEDDFD978DB',\r\n                '12107913-0D1B-4D24-A371-027F9BFDD49F')");
 
+            this.DropPrimaryKey("dbo.erp_CalendarioEmpleados");
             this.DropColumn("dbo.erp_CalendarioEmpleados", "Id");
             this.Sql("ALTER TABLE erp_TareasGrupos DROP CONSTRAINT PK_erp_TareasGrupos");
             this.DropColumn("dbo.erp_TareasGrupos", "IdTareaGrupo");

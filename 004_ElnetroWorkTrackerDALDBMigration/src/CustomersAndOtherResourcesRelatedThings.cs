@@ -56,8 +56,8 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
             AddColumn("dbo.erp_ExternalLocations", "FechaBaja", c => c.DateTime(storeType: "date"));
             AddColumn("dbo.erp_Customers", "FechaBaja", c => c.DateTime(storeType: "date"));
             AddColumn("dbo.erp_Customers", "IdTipo", c => c.Decimal(nullable: false, precision: 18, scale: 0));
-            DropColumn("dbo.erp_ExternalLocations", "CreationDate");
-            DropColumn("dbo.erp_Customers", "CreationDate");
+            RenameColumn(table: "dbo.erp_ExternalLocations", name: "CreationDate", newName: "FechaAlta");
+            RenameColumn(table: "dbo.erp_Customers", name: "CreationDate", newName: "FechaAlta");
             RenameColumn(table: "dbo.erp_ExternalLocations", name: "ActiveRow", newName: "FilaActiva");
             RenameColumn(table: "dbo.erp_ExternalLocations", name: "Notes", newName: "Notas");
             RenameColumn(table: "dbo.erp_ExternalLocations", name: "Longitude", newName: "Longitud");
@@ -73,6 +73,7 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
             RenameColumn(table: "dbo.erp_Customers", name: "Name", newName: "Nombre");
             RenameTable(name: "dbo.erp_ExternalLocations", newName: "erp_RecursosExternosLocalizaciones");
             RenameTable(name: "dbo.erp_Customers", newName: "erp_RecursosExternos");
+            RenameTable(name: "dbo.Contacts", newName: "erp_RecursosExternosContactos");
         }
     }
 }

@@ -9,6 +9,8 @@ namespace Elnetro.WorkTracker.DAL.DB.Migrations
         {
             // Identity numbers the existing rows, so each timetable row gets a unique key value.
             AddColumn("dbo.sc_ServiceCalendarDayTimeTable", "IdCalendarTimeTable", c => c.Int(nullable: false, identity: true));
+            // The key on IdCalendar, which Down restores, goes before the column changes.
+            DropPrimaryKey("dbo.sc_ServiceCalendarDayTimeTable");
             // Int matches sc_ServiceCalendar.IdCalendar for the foreign key; deleting a calendar
             // deletes its timetable rows.
             AlterColumn("dbo.sc_ServiceCalendarDayTimeTable", "IdCalendar", c => c.Int(nullable: false));
