@@ -16,7 +16,8 @@ using System.Data.Entity.Migrations;
             // dropped first. The server refuses to drop a column or table that a key or index
             // still depends on.
             DropForeignKey("dbo.CalendarWorkday", "ExceptionOverId", "dbo.CalendarWorkday");
-            DropForeignKey("dbo.CalendarWorkday", "TimeTableId", "dbo.CalendarTimeTables");
+            // This key was made before the table lost its plural name, so it keeps that name.
+            Sql(@"ALTER TABLE dbo.CalendarWorkday DROP CONSTRAINT ""FK_dbo.CalendarWorkdays_dbo.CalendarTimeTables_TimeTableId""");
             DropForeignKey("dbo.CalendarWorkdayTypeCalendarWorkdays", "IdWorkday", "dbo.CalendarWorkdayType");
             DropForeignKey("dbo.CalendarWorkdayTypeCalendarWorkdays", "IdWorkdayType", "dbo.CalendarWorkday");
             DropForeignKey("dbo.CalendarWorkday", "WorkWeekId", "dbo.CalendarWorkWeek");
