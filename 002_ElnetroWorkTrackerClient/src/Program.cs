@@ -41,24 +41,25 @@ namespace Elnetro.WorkTracker.Client
                 var hasHandle = false;
                 try
                 {
-                    // Zero timeout tests without blocking; false means another copy owns the
-                    // mutex.
-                    hasHandle = mutex.WaitOne(0, false);
+                    try
+                    {
+                        // Zero timeout tests without blocking; false means another copy owns the
+                        // mutex.
+                        hasHandle = mutex.WaitOne(0, false);
+                    }
+                    catch (AbandonedMutexException)
+                    {
+                        // An abandoned mutex still passes ownership to this thread, so it must be
+                        // released, and this copy starts as the only one.
+                        hasHandle = true;
+                    }
+
                     if (!hasHandle)
                     {
                         var eventWaitHandle = new OtherInstanceEvent(AppGuid);
                         eventWaitHandle.Signal();
                         return;
                     }
-                    Application.EnableVisualStyles();
-                    Application.SetCompatibleTextRenderingDefault(false);
-                    Application.Run(new FormMain());
-                }
-                catch (AbandonedMutexException)
-                {
-                    // An abandoned mutex still passes ownership to this thread, so it must be
-                    // released, and this copy starts as the only one.
-                    hasHandle = true;
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
                     Application.Run(new FormMain());

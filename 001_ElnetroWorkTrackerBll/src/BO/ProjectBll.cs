@@ -192,17 +192,8 @@ namespace Elnetro.WorkTracker.Bll.BO
         /// </summary>
         private string GenerateErpCode()
         {
-            var yearDigits = DateTime.Now.Year.ToString().Substring(2, 2);
-
-            // The sequence follows the highest six-character code with this year's prefix, so it
-            // runs from 1 each year.
-            var countdigits = 0;
-            var lastCode = Repository.Query(null).Where(x => x.ERPCode.StartsWith(yearDigits) && x.ERPCode.Length == 6).Max(x => x.ERPCode);
-            if (lastCode.IsNotEmpty())
-                int.TryParse(lastCode.Substring(2, 4), out countdigits);
-
-            countdigits++;
-            return yearDigits + countdigits.ToString().PadLeft(4, '0');
+            // The sequence follows the highest code of this year, so it runs from 1 each year.
+            return new ErpCodeBll(UnitOfWork).GetNextCodeForProject();
         }
     }
 
