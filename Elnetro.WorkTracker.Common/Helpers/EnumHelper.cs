@@ -136,14 +136,14 @@ namespace Elnetro.WorkTracker.Common.Helpers
             {
                 if (type.IsEnum)
                 {
-                    FieldInfo[] fi = type.GetFields();
+                    FieldInfo[] fields = type.GetFields();
 
-                    foreach (FieldInfo attr in fi)
+                    foreach (FieldInfo field in fields)
                     {
-                        var attributes = attr.GetCustomAttributes(typeof(DescriptionAttribute), false) as DescriptionAttribute[];
+                        var attributes = field.GetCustomAttributes(typeof(DescriptionAttribute), false) as DescriptionAttribute[];
                         if (!attributes.IsNullOrEmpty() && string.Compare(attributes[0].Description, description, StringComparison.InvariantCultureIgnoreCase) == 0)
                         {
-                            returnValue = (T)Enum.Parse(type, attr.Name);
+                            returnValue = (T)Enum.Parse(type, field.Name);
                             success = true;
                             break;
                         }

@@ -3,7 +3,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Configuration;
-using Elnetro.WorkTracker.Common;
 using Elnetro.WorkTracker.UI.Resources;
 
 namespace Elnetro.WorkTracker.Common.Helpers
@@ -17,8 +16,7 @@ namespace Elnetro.WorkTracker.Common.Helpers
         public static string MapPathReverse(string fullServerPath)
         {
             // Needs a current HTTP request; outside one HttpContext.Current is null.
-            string directory = "~" + @"\" + fullServerPath.Replace(HttpContext.Current.Request.PhysicalApplicationPath, string.Empty);
-            return directory;
+            return "~" + @"\" + fullServerPath.Replace(HttpContext.Current.Request.PhysicalApplicationPath, string.Empty);
         }
 
         public static void RemoveFolderContent(string folderPath)
