@@ -119,7 +119,7 @@ namespace   Elnetro.WorkTracker.DAL.DB
 
         static void ConfigureAssetAssignment(DbModelBuilder modelbuilder)
         {
-            var ass = modelbuilder.Entity<AssetAssignment>().Map(x =>
+            var assetAssignment = modelbuilder.Entity<AssetAssignment>().Map(x =>
             {
                 x.ToTable("AssetAssignments");
 
@@ -128,9 +128,9 @@ namespace   Elnetro.WorkTracker.DAL.DB
             // The composite key includes StartDate, so the same asset can go to the same employee
             // more than once as long as each hand-out starts at a different time; two rows with
             // equal asset, employee and start date collide.
-            ass.HasKey(x => new { x.IdAsset, x.IdEmployee, x.StartDate });
+            assetAssignment.HasKey(x => new { x.IdAsset, x.IdEmployee, x.StartDate });
 
-            ass.Property(x => x.Annotations).HasMaxLength(250);
+            assetAssignment.Property(x => x.Annotations).HasMaxLength(250);
 
             modelbuilder.Entity<AssetAssignment>()
             .HasRequired(x => x.Employee)
