@@ -253,13 +253,13 @@ namespace Elnetro.WorkTracker.Bll.BO
 
                 // A dated exception timetable wins over the base one. Ranges are compared by month
                 // and day; a range that wraps past 31 December never matches.
-                Func<CalendarTimeTable, bool> func = (CalendarTimeTable x) => x.ExceptionOverId.HasValue
+                Func<CalendarTimeTable, bool> coversCheckDay = x => x.ExceptionOverId.HasValue
                                 && (x.InitMonth < checkDay.Month || x.InitMonth == checkDay.Month && x.InitDay <= checkDay.Day)
                                 && (x.EndMonth > checkDay.Month || x.EndMonth == checkDay.Month && x.EndDay >= checkDay.Day);
 
-                if (userCalendar.CalendarTimeTables.Any(func))
+                if (userCalendar.CalendarTimeTables.Any(coversCheckDay))
                 {
-                    timeTable = userCalendar.CalendarTimeTables.FirstOrDefault(func);
+                    timeTable = userCalendar.CalendarTimeTables.FirstOrDefault(coversCheckDay);
                 }
                 else
                 {

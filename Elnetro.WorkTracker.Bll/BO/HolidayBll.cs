@@ -25,7 +25,7 @@ namespace Elnetro.WorkTracker.Bll.BO
       // entry.
       int[] states = { (int)State.Pending, (int)State.Approved };
       return Repository.Query(null, null, "")
-        .Where(e => employeeIds.Any(id => id == e.IdEmployee) && e.ActivityYear.ToString() == year.ToString() && states.Contains(e.State))
+        .Where(e => employeeIds.Any(id => id == e.IdEmployee) && e.ActivityYear.ToString() == year && states.Contains(e.State))
         .GroupBy(e => e.IdEmployee)
         .AsEnumerable()
         .ToDictionary(g => g.Key, g => g.AsEnumerable());
@@ -104,7 +104,7 @@ namespace Elnetro.WorkTracker.Bll.BO
 
     public List<Holiday> GetByIdEmployeeDatesAndApproved(Guid idEmployee, DateTime startDate, DateTime endDate)
     {
-      int approvedStatus = 1; // APROBED
+      int approvedStatus = (int)State.Approved;
 
       return Repository.Query(f =>
           f.IdEmployee == idEmployee
@@ -115,7 +115,7 @@ namespace Elnetro.WorkTracker.Bll.BO
 
     public bool CheckApprovedHoliday(Guid idEmployee, DateTime date)
     {
-      int approvedStatus = 1; // APROBED
+      int approvedStatus = (int)State.Approved;
 
       return Repository.Query(f =>
           f.IdEmployee == idEmployee

@@ -1,5 +1,5 @@
 using Elnetro.WorkTracker.DAL;
-using E = Elnetro.WorkTracker.Entities;
+using Elnetro.WorkTracker.Entities;
 using System.Collections.Generic;
 
 namespace Elnetro.WorkTracker.Bll.BO
@@ -7,13 +7,13 @@ namespace Elnetro.WorkTracker.Bll.BO
     /// <summary>
     /// Business logic for project groups.
     /// </summary>
-    public class ProjectGroupBll : GenericBaseBll<E.ProjectGroup>
+    public class ProjectGroupBll : GenericBaseBll<ProjectGroup>
     {
        public ProjectGroupBll(IGenericUnitOfWork unitOfWork) : base(unitOfWork) { }
        /// <summary>
        /// Loads each group with its project and its employees.
        /// </summary>
-       public IEnumerable<E.ProjectGroup> GetByIdProject(int idProject)
+       public IEnumerable<ProjectGroup> GetByIdProject(int idProject)
         {
             return Policy.Execute(() => Repository.Get(x => x.IdProject == idProject, null, "Project,Employees"));
         }

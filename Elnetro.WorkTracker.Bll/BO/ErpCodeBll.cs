@@ -29,9 +29,7 @@ namespace Elnetro.WorkTracker.Bll.BO
         public ErpCode GetERPCodeBy(string entityCode, DateTime empModelAdmissionDate)
         {
             var year = empModelAdmissionDate.Year;
-            var result = Repository.Get(x => x.EntityCode == entityCode && x.Year == year).FirstOrDefault();
-
-            return result;
+            return Repository.Get(x => x.EntityCode == entityCode && x.Year == year).FirstOrDefault();
         }
 
         public string GetNextERPCode(DateTime empModelAdmissionDate)
@@ -54,16 +52,14 @@ namespace Elnetro.WorkTracker.Bll.BO
 
             // Takes the last four characters as the running number; a stored code shorter than
             // four characters makes Substring throw.
-            var ERPCodeNumberString = ERPCodeMax != "" ? ERPCodeMax.ToString().Substring(ERPCodeMax.Length - 4, 4) : "";
+            var ERPCodeNumberString = ERPCodeMax != "" ? ERPCodeMax.Substring(ERPCodeMax.Length - 4, 4) : "";
             var ERPCodeNumber = ERPCodeNumberString != "" ? Convert.ToInt32(ERPCodeNumberString) : 0;
             var ERPCodeNumberNewIncremented = (ERPCodeNumber + 1);
 
             // Past 9999 the number grows to five digits and the code to seven characters.
             var ERPCodeToSetString = ERPCodeNumberNewIncremented.ToString().PadLeft(4, '0');
 
-            var ERPCode = yearlastTwoDigits + ERPCodeToSetString;
-
-            return ERPCode;
+            return yearlastTwoDigits + ERPCodeToSetString;
         }
 
         public string GetNextERPCodeForCustomer(DateTime customerCreationDate)
@@ -83,15 +79,13 @@ namespace Elnetro.WorkTracker.Bll.BO
                     .OrderByDescending(o => o.ErpCode).First().ErpCode;
             }
 
-            var ERPCodeNumberString = ERPCodeMax != "" ? ERPCodeMax.ToString().Substring(ERPCodeMax.Length - 4, 4) : "";
+            var ERPCodeNumberString = ERPCodeMax != "" ? ERPCodeMax.Substring(ERPCodeMax.Length - 4, 4) : "";
             var ERPCodeNumber = ERPCodeNumberString != "" ? Convert.ToInt32(ERPCodeNumberString) : 0;
             var ERPCodeNumberNewIncremented = (ERPCodeNumber + 1);
 
             var ERPCodeToSetString = ERPCodeNumberNewIncremented.ToString().PadLeft(4, '0');
 
-            var ERPCode = yearlastTwoDigits + ERPCodeToSetString;
-
-            return ERPCode;
+            return yearlastTwoDigits + ERPCodeToSetString;
         }
         /// <summary>
         /// Uses today's date, not a passed date, and numbers after the highest six-character code
@@ -103,7 +97,7 @@ namespace Elnetro.WorkTracker.Bll.BO
 
             var ERPCodeDigitsUntilNow = 0;
 
-            var yearDigits = currentYear.ToString().Substring(2, 2);
+            var yearDigits = currentYear.Substring(2, 2);
 
             var projectRepo = UnitOfWork.RepositoryFor<Project>();
 
@@ -115,34 +109,30 @@ namespace Elnetro.WorkTracker.Bll.BO
 
             var ERPCodeToSetString = ERPCodeDigitsUntilNow.ToString().PadLeft(4, '0');
 
-            var ERPCode = yearDigits + ERPCodeToSetString;
-
-            return ERPCode;
+            return yearDigits + ERPCodeToSetString;
         }
         public string GetNextERPCodeForOrginaztionalUnit()
         {
             var currentYear = DateTime.Today.Year.ToString();
-            var yearDigits = currentYear.ToString().Substring(2, 2);
+            var yearDigits = currentYear.Substring(2, 2);
 
             var lastCode = 0;
 
-            var codes = UnitOfWork.RepositoryFor<OrganizationalUnit>().Query()
+            var maxCode = UnitOfWork.RepositoryFor<OrganizationalUnit>().Query()
                 .Where(x => x.ErpCode.StartsWith(yearDigits) && x.ErpCode.Length == 6)
                 .Max(x => x.ErpCode);
             
-            if (codes.IsNotEmpty())
+            if (maxCode.IsNotEmpty())
             {
                 // A non-numeric tail leaves lastCode at 0, so numbering restarts at 0001.
-                int.TryParse(codes.Substring(codes.Length - 4, 4), out lastCode);
+                int.TryParse(maxCode.Substring(maxCode.Length - 4, 4), out lastCode);
             }
 
             lastCode++;
 
             var ERPCodeToSetString = lastCode.ToString().PadLeft(4, '0');
 
-            var ERPCode = yearDigits + ERPCodeToSetString;
-
-            return ERPCode;
+            return yearDigits + ERPCodeToSetString;
         }
     }
 }

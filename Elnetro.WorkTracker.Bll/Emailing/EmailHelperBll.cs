@@ -20,19 +20,19 @@ namespace Elnetro.WorkTracker.Bll.Emailing
         public static string GetEmailsAsString(List<string> emailList)
         {
             // Duplicates are dropped before joining, e.g. ["a","b","a"] gives "a; b".
-            return string.Join("; ", emailList.Distinct().Select(o => o));
+            return string.Join("; ", emailList.Distinct());
         }
 
         public static string CreateEmailFooterWithImage()
         {
-            StringBuilder EmailForm = new StringBuilder();
+            StringBuilder emailForm = new StringBuilder();
 
             // The image tag refers to content id LogoElnetro, so a linked image whose file name
             // without extension is LogoElnetro must be passed for the logo to show.
-            EmailForm.Append(
+            emailForm.Append(
                 "<div><table><tr><td style='border:none;padding:0cm 0cm 0cm 0cm'></td><td valign=top style='border:none;padding:0cm 0cm 0cm 0cm'><p style='line-height:115%'><img width=118 height=61 id='0 Imagen' src=cid:LogoElnetro></p></td><td style='border:none;padding:0cm 0cm 0cm 0cm'><div style='margin-left:35.4pt; font-size:10.0pt'>Aplicación WorkTracker</div><div style='margin-left:35.4pt; font-size:10.0pt'>ElneTro</div><div style='margin-left:35.4pt'><a href='http://www.elnetro.example/'><span style='font-size:10.0pt'>www.elnetro.example/</span></a><span style='font-size:10.0pt'> </span></div></td><td style='border:none;padding:0cm 0cm 0cm 0cm'></td></tr></table></div>");
 
-            return EmailForm.ToString();
+            return emailForm.ToString();
         }
 
         public static MailMessage ToMailMessage(Mail email)
@@ -82,7 +82,7 @@ namespace Elnetro.WorkTracker.Bll.Emailing
             return message;
         }
 
-        public static string[] SplitEMails(string emails, char separatorCharacter = ';')
+        public static string[] SplitEMails(string emails, char separatorCharacter = SeparatorCharacter)
         {
             // Null, empty or blank input gives an empty array, so no recipients are added.
             if (emails.IsNullOrWhiteSpace()) return new string[0];

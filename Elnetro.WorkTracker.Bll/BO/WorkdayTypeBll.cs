@@ -52,7 +52,7 @@ namespace Elnetro.WorkTracker.Bll.BO
         /// </summary>
         public WorkdayType GetById(int id, string properties)
         {
-            return (Repository.Get(f => f.Id == id, null, properties)).FirstOrDefault();
+            return Repository.Get(f => f.Id == id, null, properties).FirstOrDefault();
         }
 
         /// <summary>

@@ -79,33 +79,33 @@ namespace Elnetro.WorkTracker.Bll.BO
             => GetByFilters(name, surname, EmployeeTypeId, ManagerId, OUnitId.HasValue ? new int[] { OUnitId.Value } : new int[0], LocationId);
         public IEnumerable<Employee> GetByFilters(string name, string surname, int? EmployeeTypeId, System.Guid? ManagerId, int[] OUnitId, int? LocationId)
         {
-            var _employees = Repository.Query().AsNoTracking();
+            var employees = Repository.Query().AsNoTracking();
             if (name != null)
-                _employees = ExpressionHelper.SearchCompare(_employees, x => x.Name, name);
+                employees = ExpressionHelper.SearchCompare(employees, x => x.Name, name);
             if (surname != null)
-                _employees = ExpressionHelper.SearchCompare(_employees, x => x.Surname, surname);
+                employees = ExpressionHelper.SearchCompare(employees, x => x.Surname, surname);
             // Type 1 keeps employees with no fire date or one that is not yet past. Type 2 keeps
             // those already fired. Any other value, including null, applies no status filter.
             switch (EmployeeTypeId)
             {
                 case 1: // Activos
-                    _employees = _employees.Where(x => x.FireDate == null || x.FireDate >= DateTime.Now);
+                    employees = employees.Where(x => x.FireDate == null || x.FireDate >= DateTime.Now);
                     break;
                 case 2: // Inactivos
-                    _employees = _employees.Where(x => x.FireDate != null && x.FireDate < DateTime.Now);
+                    employees = employees.Where(x => x.FireDate != null && x.FireDate < DateTime.Now);
                     break;
             }
             if (ManagerId != null)
-                _employees = _employees.Where(x => x.IdManager == ManagerId);
+                employees = employees.Where(x => x.IdManager == ManagerId);
             // Matches employees who belong to any of the given units.
             if (OUnitId.Any())
-                _employees = _employees.Where(x => x.OrganizationalUnits.Any(z => OUnitId.Contains(z.IdOrganizationalUnit)));
+                employees = employees.Where(x => x.OrganizationalUnits.Any(z => OUnitId.Contains(z.IdOrganizationalUnit)));
 
             if (LocationId != null)
-                _employees = _employees.Where(x => x.IdLocation == LocationId);
+                employees = employees.Where(x => x.IdLocation == LocationId);
 
             // Include
-            return _employees.Include(m => m.Manager)
+            return employees.Include(m => m.Manager)
                 .Include(l => l.Location)
                 .Include(c => c.CalendarsEmployee)
                 .Include(c => c.CalendarsEmployee.Select(x => x.Calendar))
@@ -117,14 +117,12 @@ namespace Elnetro.WorkTracker.Bll.BO
         public bool ErpCodeExists(string erpCode)
         {
             // The comparison ignores case, so "ab1" matches "AB1".
-            var exist = Repository.Query(x => x.ERPCode.ToLower().Equals(erpCode.ToLower())).Any();
-            return exist;
+            return Repository.Query(x => x.ERPCode.ToLower().Equals(erpCode.ToLower())).Any();
         }
 
         public bool EnterpriseMailExists(string mail)
         {
-            var exist = Repository.Query(x => x.EnterpriseEmail.ToLower().Equals(mail.ToLower())).Any();
-            return exist;
+            return Repository.Query(x => x.EnterpriseEmail.ToLower().Equals(mail.ToLower())).Any();
         }
 
         public bool GuidExists(Guid IdEmployee)
@@ -138,21 +136,20 @@ namespace Elnetro.WorkTracker.Bll.BO
         {
             // Employees with no manager add nulls here, and those nulls match no IdEmployee.
             var managerIds = Repository.Query().Select(x => x.IdManager);
-            var managers = Repository.Query(f => managerIds.Contains(f.IdEmployee), o => o.OrderBy(x => x.Name))
+            return Repository.Query(f => managerIds.Contains(f.IdEmployee), o => o.OrderBy(x => x.Name))
                 .AsNoTracking().ToList();
-            return managers;
         }
 
         public List<Employee> GetByOUnitCalendarAndActiveStatus(int[] idOrgUnit, List<int> idCalendars, int year)
         {
-            string _property = "Location,OrganizationalUnits.OrganizationalUnit,Manager,CalendarsEmployee.Calendar";
+            string includes = "Location,OrganizationalUnits.OrganizationalUnit,Manager,CalendarsEmployee.Calendar";
             // Only the fire-date year is compared. An employee fired at any point in the given
             // year is kept, e.g. fired in March, year matching, still included. An empty idOrgUnit
             // allows any unit, but the employee must still have at least one unit.
             var employees = Repository.Query(f => (f.FireDate == null || (f.FireDate.Value.Year >= year))
                 && f.OrganizationalUnits.Any(x => !idOrgUnit.Any() || idOrgUnit.Contains(x.IdOrganizationalUnit))
                 && f.CalendarsEmployee.Any(x => idCalendars.Contains(x.IdCalendar)),
-                o => o.OrderBy(x => x.Name), _property).ToList();
+                o => o.OrderBy(x => x.Name), includes).ToList();
             return employees;
 
         }

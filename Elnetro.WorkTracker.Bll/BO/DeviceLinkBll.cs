@@ -22,8 +22,7 @@ namespace Elnetro.WorkTracker.Bll.BO
 
         public List<DeviceLink> GetByKey(string key)
         {
-            var items = Repository.Get(f => f.Key == key, null).Select(FromEntity);
-            return items.ToList();
+            return Repository.Get(f => f.Key == key, null).Select(FromEntity).ToList();
         }
 
         public DeviceLink GetCurrentLink(string userId)

@@ -26,7 +26,7 @@ namespace Elnetro.WorkTracker.Bll.BO
                           "ProjectGroups.Tasks," + 
                           "ProjectManagers";
 
-            return Policy.Execute(() => Repository.Get((x => x.Id == id), null, include).SingleOrDefault());
+            return Policy.Execute(() => Repository.Get(x => x.Id == id, null, include).SingleOrDefault());
         }
 
         public override void Insert<TEntity>(TEntity entity)
@@ -88,25 +88,25 @@ namespace Elnetro.WorkTracker.Bll.BO
                 (string.IsNullOrEmpty(employeeId) || !isParticipant || field.ProjectGroups.Any(x => x.Employees.Any(o => o.IdEmployee.ToString() == employeeId))) &&
                 (field.ActiveRow == true);
 
-            var lts = _unitOfWork.RepositoryFor<Project>()
+            var projects = _unitOfWork.RepositoryFor<Project>()
                                  .Query(criteria, null, "Customer,Tasks.Imputations");
             // The total is counted before ordering and paging so it reflects every matching row,
             // not just the current page.
-            total = lts.Count();
+            total = projects.Count();
 
             // Any direction other than "asc" or "desc" leaves the query unordered before Skip and
             // Take.
             switch (sortTokens[1])
             {
                 case "asc":
-                    lts = lts.OrderByDynamic(sortTokens[0]);
+                    projects = projects.OrderByDynamic(sortTokens[0]);
                     break;
                 case "desc":
-                    lts = lts.OrderByDescendingDynamic(sortTokens[0]);
+                    projects = projects.OrderByDescendingDynamic(sortTokens[0]);
                     break;
             }
 
-            return lts.Skip(skip).Take(pageSize).ToList();
+            return projects.Skip(skip).Take(pageSize).ToList();
         }
 
         public List<Project> GetByEmployee(Employee employee) =>

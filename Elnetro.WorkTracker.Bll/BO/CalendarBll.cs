@@ -37,8 +37,7 @@ namespace Elnetro.WorkTracker.Bll.BO
 
         public Calendar GetByIdWithRelated(int id, string includes = null)
         {
-            var calendar = this.Policy.Execute(() => this.Repository.Query(c => c.Id == id, includes: includes).FirstOrDefault());
-            return calendar;
+            return this.Policy.Execute(() => this.Repository.Query(c => c.Id == id, includes: includes).FirstOrDefault());
         }
 
         /// <summary>
@@ -182,14 +181,13 @@ namespace Elnetro.WorkTracker.Bll.BO
 
         public Calendar GetCalendarById(int idCalendar)
         {
-            var calendar = _unitOfWork.RepositoryFor<Calendar>()
+            return _unitOfWork.RepositoryFor<Calendar>()
                 .Query(c => c.Id == idCalendar)
                 .Include(c => c.WorkdayType)
                 .Include(c => c.CalendarTimeTables)
                 .Include(c => c.CalendarTimeTables.Select(x => x.TimeTableDays))
                 .Include(c => c.CalendarNonWorkingDays)
                 .Single();
-            return calendar;
         }
 
         /// <summary>
@@ -249,44 +247,44 @@ namespace Elnetro.WorkTracker.Bll.BO
                 // that weekday.
                 if (calendar.CalendarNonWorkingDays == null || calendar.CalendarNonWorkingDays.All(x => x.Day != currentDate.Day || x.Month != currentDate.Month))
                 {
-                    CalendarTimeTable dayCalendar;
+                    CalendarTimeTable dayTimeTable;
                     // Timetables with ExceptionOverId take priority over the base timetable for
                     // days inside their InitMonth/InitDay to EndMonth/EndDay range, built in the
                     // calendar's year. A range day that does not exist in that year throws.
-                    if (calendar.CalendarTimeTables.Where(x => x.ExceptionOverId.HasValue).Any(x => new DateTime(int.Parse(calendar.Year), (int)x.InitMonth, (int)x.InitDay) <= currentDate && new DateTime(int.Parse(calendar.Year), (int)x.EndMonth, (int)x.EndDay) >= currentDate))
+                    if (calendar.CalendarTimeTables.Where(x => x.ExceptionOverId.HasValue).Any(x => new DateTime(int.Parse(calendar.Year), x.InitMonth, x.InitDay) <= currentDate && new DateTime(int.Parse(calendar.Year), x.EndMonth, x.EndDay) >= currentDate))
                     {
-                        dayCalendar = calendar.CalendarTimeTables.FirstOrDefault(x => x.ExceptionOverId.HasValue && new DateTime(int.Parse(calendar.Year), (int)x.InitMonth, (int)x.InitDay) <= currentDate && new DateTime(int.Parse(calendar.Year), (int)x.EndMonth, (int)x.EndDay) >= currentDate);
+                        dayTimeTable = calendar.CalendarTimeTables.FirstOrDefault(x => x.ExceptionOverId.HasValue && new DateTime(int.Parse(calendar.Year), x.InitMonth, x.InitDay) <= currentDate && new DateTime(int.Parse(calendar.Year), x.EndMonth, x.EndDay) >= currentDate);
                     }
                     else
                     {
                         // With no dated exception covering the day, the first timetable without
                         // ExceptionOverId is the base one; if there is none, the day adds no
                         // hours.
-                        dayCalendar = calendar.CalendarTimeTables.FirstOrDefault(x => !x.ExceptionOverId.HasValue);
+                        dayTimeTable = calendar.CalendarTimeTables.FirstOrDefault(x => !x.ExceptionOverId.HasValue);
                     }
-                    if (dayCalendar?.TimeTableDays != null)
+                    if (dayTimeTable?.TimeTableDays != null)
                     {
-                        CalendarTimeTableDay currentWeek =
-                                dayCalendar.TimeTableDays.FirstOrDefault(
+                        CalendarTimeTableDay timeTableDay =
+                                dayTimeTable.TimeTableDays.FirstOrDefault(
                                     x => x.DayOfWeek == currentDate.DayOfWeek);
-                        if (currentWeek != null)
+                        if (timeTableDay != null)
                         {
                             double dayMinLaborHoursOnWholeDay = 0;
 
-                            if (currentWeek.InitTime1.HasValue)
+                            if (timeTableDay.InitTime1.HasValue)
                             {
-                                if (currentWeek.EndTime1.HasValue)
+                                if (timeTableDay.EndTime1.HasValue)
                                 {
-                                    dayMinLaborHoursOnWholeDay = (currentWeek.EndTime1.Value - currentWeek.InitTime1.Value).TotalHours;
-                                    hoursInWorkingDays += (currentWeek.EndTime1.Value - currentWeek.InitTime1.Value).TotalHours;
+                                    dayMinLaborHoursOnWholeDay = (timeTableDay.EndTime1.Value - timeTableDay.InitTime1.Value).TotalHours;
+                                    hoursInWorkingDays += (timeTableDay.EndTime1.Value - timeTableDay.InitTime1.Value).TotalHours;
                                 }
                             }
-                            if (currentWeek.InitTime2.HasValue)
+                            if (timeTableDay.InitTime2.HasValue)
                             {
-                                if (currentWeek.EndTime2.HasValue)
+                                if (timeTableDay.EndTime2.HasValue)
                                 {
-                                    dayMinLaborHoursOnWholeDay += (currentWeek.EndTime2.Value - currentWeek.InitTime2.Value).TotalHours;
-                                    hoursInWorkingDays += (currentWeek.EndTime2.Value - currentWeek.InitTime2.Value).TotalHours;
+                                    dayMinLaborHoursOnWholeDay += (timeTableDay.EndTime2.Value - timeTableDay.InitTime2.Value).TotalHours;
+                                    hoursInWorkingDays += (timeTableDay.EndTime2.Value - timeTableDay.InitTime2.Value).TotalHours;
                                 }
                             }
                             // Tracks the smallest non-zero total over scheduled days. A day with no
@@ -348,8 +346,8 @@ namespace Elnetro.WorkTracker.Bll.BO
                 Employee employee = queryableEmployee.Single();
                 // Throws if the employee has no calendar for the year, or if the employee does not
                 // exist (below).
-                int eempC = employee.CalendarsEmployee.Count(x => int.Parse(x.Calendar.Year) == year);
-                if (eempC == 0)
+                int yearCalendarCount = employee.CalendarsEmployee.Count(x => int.Parse(x.Calendar.Year) == year);
+                if (yearCalendarCount == 0)
                 {
                     throw new Exception("El empleado no tiene ningún calendario asignado para el año seleccionado.");
                 }
@@ -400,7 +398,7 @@ namespace Elnetro.WorkTracker.Bll.BO
                 {
                     // Non-working days are placed in the calendar's year and kept only inside this
                     // assignment's start and end dates.
-                    var nwDate = new DateTime(nwd.Calendar.Year.ToInt(), (int)nwd.Month, (int)nwd.Day);
+                    var nwDate = new DateTime(nwd.Calendar.Year.ToInt(), nwd.Month, nwd.Day);
                     if (nwDate <= ce.EndDate && nwDate >= ce.StartDate)
                         liNonWorkingDays.Add(nwd);
                 }
@@ -472,9 +470,8 @@ namespace Elnetro.WorkTracker.Bll.BO
         /// </summary>
         public double GetWorkingHoursBetweenDates(int idCalendar, DateTime startDate, DateTime endDate)
         {
-            IGenericRepository<Calendar> repo = Repository;
             Calendar calendar =
-                repo.Get(f => f.Id == idCalendar,
+                Repository.Get(f => f.Id == idCalendar,
                     includes: "CalendarNonWorkingDays,CalendarTimeTables.TimeTableDays")
                     .FirstOrDefault();
 
@@ -500,36 +497,36 @@ namespace Elnetro.WorkTracker.Bll.BO
                 }
                 // A matching exception timetable is used first; otherwise the base timetable is
                 // used. A day with neither is skipped.
-                var dayCalendar =
+                var dayTimeTable =
                     calendar.CalendarTimeTables.FirstOrDefault(
                         x =>
                             x.ExceptionOverId.HasValue &&
-                            new DateTime(currentDate.Year, (int)x.InitMonth, (int)x.InitDay) <= currentDate &&
-                            new DateTime(currentDate.Year,(int)x.EndMonth, (int)x.EndDay) >= currentDate);
-                if (dayCalendar == null)
+                            new DateTime(currentDate.Year, x.InitMonth, x.InitDay) <= currentDate &&
+                            new DateTime(currentDate.Year,x.EndMonth, x.EndDay) >= currentDate);
+                if (dayTimeTable == null)
                 {
-                    dayCalendar = calendar.CalendarTimeTables.FirstOrDefault(x => !x.ExceptionOverId.HasValue);
+                    dayTimeTable = calendar.CalendarTimeTables.FirstOrDefault(x => !x.ExceptionOverId.HasValue);
                 }
                 
-                if (dayCalendar == null)
+                if (dayTimeTable == null)
                 {
                     currentDate = currentDate.AddDays(1);
                     continue;
                 }
-                CalendarTimeTableDay currentWeek =
-                    dayCalendar.TimeTableDays.FirstOrDefault(
+                CalendarTimeTableDay timeTableDay =
+                    dayTimeTable.TimeTableDays.FirstOrDefault(
                         x => x.DayOfWeek == currentDate.DayOfWeek);
-                if (currentWeek == null)
+                if (timeTableDay == null)
                 {
                     currentDate = currentDate.AddDays(1);
                     continue;
                 }
-                if (currentWeek.InitTime1.HasValue)
-                    if (currentWeek.EndTime1 != null)
-                        productiveHours += (currentWeek.EndTime1.Value - currentWeek.InitTime1.Value).TotalHours;
-                if (currentWeek.InitTime2.HasValue)
-                    if (currentWeek.EndTime2 != null)
-                        productiveHours += (currentWeek.EndTime2.Value - currentWeek.InitTime2.Value).TotalHours;
+                if (timeTableDay.InitTime1.HasValue)
+                    if (timeTableDay.EndTime1 != null)
+                        productiveHours += (timeTableDay.EndTime1.Value - timeTableDay.InitTime1.Value).TotalHours;
+                if (timeTableDay.InitTime2.HasValue)
+                    if (timeTableDay.EndTime2 != null)
+                        productiveHours += (timeTableDay.EndTime2.Value - timeTableDay.InitTime2.Value).TotalHours;
                 currentDate = currentDate.AddDays(1);
 
             }
@@ -563,7 +560,7 @@ namespace Elnetro.WorkTracker.Bll.BO
                 throw new Exception(errorMessage);
             // Only this employee's assignments that both start and end in the request's year are
             // checked for overlap. The request is already known to lie in a single year.
-            var conflicCalendars = GetAllCalendarEmployeesForEmployee(requestCalendar.IdEmployee, requestCalendar.StartDate.Year);
+            var conflictCalendars = GetAllCalendarEmployeesForEmployee(requestCalendar.IdEmployee, requestCalendar.StartDate.Year);
             var calendarRepo = UnitOfWork.RepositoryFor<CalendarEmployee>();
             // All splits, trims, deletes and the final insert commit together. Any failure rolls
             // all of them back before the exception is rethrown.
@@ -571,7 +568,7 @@ namespace Elnetro.WorkTracker.Bll.BO
             {
                 try
                 {
-                    foreach (var item in conflicCalendars)
+                    foreach (var item in conflictCalendars)
                     {
                         // Existing period starts before the new one. If it also ends after the new
                         // one, it is split around the new period. If it only overlaps the start,

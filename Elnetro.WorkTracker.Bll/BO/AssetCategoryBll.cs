@@ -3,11 +3,11 @@ using System;
 using System.Linq;
 using System.Linq.Dynamic.Core;
 using Entities = Elnetro.WorkTracker.Entities;
-using Row = Elnetro.WorkTracker.Entities.AssetCategory;
+using Elnetro.WorkTracker.Entities;
 
 namespace Elnetro.WorkTracker.Bll.BO
 {
-    public class AssetCategoryBll : GenericBaseBll<Row>
+    public class AssetCategoryBll : GenericBaseBll<AssetCategory>
     {
         public AssetCategoryBll(IGenericUnitOfWork unitOfWork) : base(unitOfWork) { }
 
@@ -15,7 +15,7 @@ namespace Elnetro.WorkTracker.Bll.BO
         /// properties is passed to the repository as the related data to load along with the
         /// category.
         /// </summary>
-        public Row GetById(int id, string properties)
+        public AssetCategory GetById(int id, string properties)
         {
             return Repository.Query(f => f.IdCategory == id, null, properties).FirstOrDefault();
         }

@@ -38,8 +38,8 @@ namespace Elnetro.WorkTracker.Bll.BO
             // EnterpriseEmail against the record's UserId.
             if (filter.IdOrganizationalUnit.HasValue)
             {
-                var enitiy = new OrganizationaUnitBll(UnitOfWork).GetById(filter.IdOrganizationalUnit.Value, "OrganizationalUnitEmployees.Employee");
-                users = enitiy.OrganizationalUnitEmployees.Select(e => e.Employee.EnterpriseEmail).ToList();
+                var unit = new OrganizationaUnitBll(UnitOfWork).GetById(filter.IdOrganizationalUnit.Value, "OrganizationalUnitEmployees.Employee");
+                users = unit.OrganizationalUnitEmployees.Select(e => e.Employee.EnterpriseEmail).ToList();
             }
             else if (!string.IsNullOrEmpty(filter.UserId))
             {
@@ -219,12 +219,12 @@ namespace Elnetro.WorkTracker.Bll.BO
                         // The end is the first moment of the next month and is used as an
                         // exclusive bound. For example, on 15 March the range runs from 1 March up
                         // to 1 April.
-                        return (DateTime.Now).TruncateToMonthStart().AddMonths(1);
+                        return DateTime.Now.TruncateToMonthStart().AddMonths(1);
                     case RangeOptions.CurrentYear:
-                        return (DateTime.Now).TruncateToYearStart().AddYears(1);
+                        return DateTime.Now.TruncateToYearStart().AddYears(1);
                     case RangeOptions.CurrentWeek:
                         // The end is seven days after the week start given by TruncateToWeekStart.
-                        return (DateTime.Now).TruncateToWeekStart().AddDays(7);
+                        return DateTime.Now.TruncateToWeekStart().AddDays(7);
                     case RangeOptions.Period:
                         // Only Period uses the stored values, and these may be null if they were
                         // never set.
@@ -239,11 +239,11 @@ namespace Elnetro.WorkTracker.Bll.BO
                 switch (RangeOption)
                 {
                     case RangeOptions.CurrentMonth:
-                        return (DateTime.Now).TruncateToMonthStart();
+                        return DateTime.Now.TruncateToMonthStart();
                     case RangeOptions.CurrentYear:
-                        return (DateTime.Now).TruncateToYearStart();
+                        return DateTime.Now.TruncateToYearStart();
                     case RangeOptions.CurrentWeek:
-                        return (DateTime.Now).TruncateToWeekStart();
+                        return DateTime.Now.TruncateToWeekStart();
                     case RangeOptions.Period:
                         return _dateInit;
                     default:

@@ -20,10 +20,9 @@ namespace Elnetro.WorkTracker.Bll.BO
         /// </summary>
         public IEnumerable<OrganizationalUnitEmployee> GetByEmployeeId(Guid IdEmployee)
         {
-            var ous = UnitOfWork.RepositoryFor<OrganizationalUnitEmployee>()
+            return UnitOfWork.RepositoryFor<OrganizationalUnitEmployee>()
                                 .Query(x => x.IdEmployee.Equals(IdEmployee))
                                 .ToList();
-            return ous;
         }
 
         /// <summary>
