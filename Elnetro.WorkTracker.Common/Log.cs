@@ -92,9 +92,7 @@ namespace Elnetro.WorkTracker.Common
             Info = 2,
             Warn = 3,
             Error = 4,
-            Fatal = 5,
-            INFO = Info,
-            ERROR = Error
+            Fatal = 5
         }
     }
 }

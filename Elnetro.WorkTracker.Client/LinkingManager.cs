@@ -67,7 +67,7 @@ namespace Elnetro.WorkTracker.Client
               (
                 retryCount: 3,
                 sleepDurationProvider: (retryCount) => TimeSpan.FromSeconds(5),
-                onRetry: (exception, span, context) => Log.Write(Log.LogLevels.ERROR, nameof(LinkingManager), string.Format("{0}. Error: {1}", context["MethodName"], exception))
+                onRetry: (exception, span, context) => Log.Write(Log.LogLevels.Error, nameof(LinkingManager), string.Format("{0}. Error: {1}", context["MethodName"], exception))
             );
 
         public static bool CheckIn()
@@ -169,7 +169,7 @@ namespace Elnetro.WorkTracker.Client
 
         private static bool CheckInInternal()
         {
-            Log.Write(Log.LogLevels.INFO, nameof(LinkingManager), "CheckInInternal. Init");
+            Log.Write(Log.LogLevels.Info, nameof(LinkingManager), "CheckInInternal. Init");
 
             try
             {
@@ -177,25 +177,25 @@ namespace Elnetro.WorkTracker.Client
 
                 if (!response.IsSuccessStatusCode)
                 {
-                    Log.Write(Log.LogLevels.ERROR, nameof(LinkingManager), $"{nameof(CheckInInternal)}. Error : {response.StatusCode:G}");
+                    Log.Write(Log.LogLevels.Error, nameof(LinkingManager), $"{nameof(CheckInInternal)}. Error : {response.StatusCode:G}");
                 }
                 else
                 {
-                    Log.Write(Log.LogLevels.INFO, nameof(LinkingManager), "CheckInInternal. Success");
+                    Log.Write(Log.LogLevels.Info, nameof(LinkingManager), "CheckInInternal. Success");
                 }
 
                 return response.IsSuccessStatusCode;
             }
             catch (Exception ex)
             {
-                Log.Write(Log.LogLevels.ERROR, nameof(LinkingManager), $"{nameof(CheckInInternal)}. Error : {ex}");
+                Log.Write(Log.LogLevels.Error, nameof(LinkingManager), $"{nameof(CheckInInternal)}. Error : {ex}");
                 throw;
             }            
         }
 
         private static bool CheckOutInternal(TimeSpan? checkOutTime)
         {
-            Log.Write(Log.LogLevels.INFO, nameof(LinkingManager), "CheckOutInternal. Init");
+            Log.Write(Log.LogLevels.Info, nameof(LinkingManager), "CheckOutInternal. Init");
 
             try
             {
@@ -218,18 +218,18 @@ namespace Elnetro.WorkTracker.Client
                 if (!response.IsSuccessStatusCode)
                 {
                     var errorMessage = response.Content.ReadAsStringAsync().Result;
-                    Log.Write(Log.LogLevels.ERROR, nameof(LinkingManager), $"{nameof(CheckOutInternal)}. Error : {response.StatusCode:G} ({errorMessage})");
+                    Log.Write(Log.LogLevels.Error, nameof(LinkingManager), $"{nameof(CheckOutInternal)}. Error : {response.StatusCode:G} ({errorMessage})");
                 }
                 else
                 {
-                    Log.Write(Log.LogLevels.INFO, nameof(LinkingManager), "CheckOutInternal. Success");
+                    Log.Write(Log.LogLevels.Info, nameof(LinkingManager), "CheckOutInternal. Success");
                 }
 
                 return response.IsSuccessStatusCode;
             }
             catch (Exception ex)
             {
-                Log.Write(Log.LogLevels.ERROR, nameof(LinkingManager), $"{nameof(CheckOutInternal)}. Error : {ex}");
+                Log.Write(Log.LogLevels.Error, nameof(LinkingManager), $"{nameof(CheckOutInternal)}. Error : {ex}");
                 throw;
             }
         }
@@ -245,13 +245,13 @@ namespace Elnetro.WorkTracker.Client
         /// </summary>
         private static HttpClient GetClient()
         {
-            Log.Write(Log.LogLevels.INFO, nameof(LinkingManager), "GetClient. Init");
+            Log.Write(Log.LogLevels.Info, nameof(LinkingManager), "GetClient. Init");
 
             try
             {
                 var machineKey = GetMachineKey();
 
-                Log.Write(Log.LogLevels.INFO, nameof(LinkingManager), "GetClient. MachineKey obtained");
+                Log.Write(Log.LogLevels.Info, nameof(LinkingManager), "GetClient. MachineKey obtained");
 
                 var httpClient = new HttpClient
                 {
@@ -266,7 +266,7 @@ namespace Elnetro.WorkTracker.Client
             }
             catch (Exception ex)
             {
-                Log.Write(Log.LogLevels.ERROR, nameof(LinkingManager), $"{nameof(GetClient)}. Error : {ex}");
+                Log.Write(Log.LogLevels.Error, nameof(LinkingManager), $"{nameof(GetClient)}. Error : {ex}");
                 throw;
             }
         }
@@ -287,7 +287,7 @@ namespace Elnetro.WorkTracker.Client
 
         private static ClockingRecord GetLastCheckInInternal()
         {
-            Log.Write(Log.LogLevels.ERROR, nameof(LinkingManager), "GetLastCheckInInternal. Init");
+            Log.Write(Log.LogLevels.Error, nameof(LinkingManager), "GetLastCheckInInternal. Init");
 
             try
             {
@@ -298,7 +298,7 @@ namespace Elnetro.WorkTracker.Client
                     return JsonConvert.DeserializeObject<ClockingRecord>(response.Content.ReadAsStringAsync().Result);
                 }
 
-                Log.Write(Log.LogLevels.ERROR, nameof(LinkingManager), $"{nameof(GetLastCheckInInternal)}. Error : {response.StatusCode:G}");
+                Log.Write(Log.LogLevels.Error, nameof(LinkingManager), $"{nameof(GetLastCheckInInternal)}. Error : {response.StatusCode:G}");
 
                 // HttpException is not handled by RetryPolicy, so an error status here is not
                 // retried.
@@ -306,14 +306,14 @@ namespace Elnetro.WorkTracker.Client
             }
             catch (Exception ex)
             {
-                Log.Write(Log.LogLevels.ERROR, nameof(LinkingManager), $"{nameof(GetLastCheckInInternal)}. Error : {ex}");
+                Log.Write(Log.LogLevels.Error, nameof(LinkingManager), $"{nameof(GetLastCheckInInternal)}. Error : {ex}");
                 throw;
             }
         }
 
         private static string GetUserInternal()
         {
-            Log.Write(Log.LogLevels.INFO, nameof(LinkingManager), "GetUserInternal. Init");
+            Log.Write(Log.LogLevels.Info, nameof(LinkingManager), "GetUserInternal. Init");
 
             try
             {
@@ -322,7 +322,7 @@ namespace Elnetro.WorkTracker.Client
                 // 401 means the key is not linked. The null return makes IsLinked false.
                 if (response.StatusCode == HttpStatusCode.Unauthorized)
                 {
-                    Log.Write(Log.LogLevels.INFO, nameof(LinkingManager), "GetUserInternal. Unauthorized. Clave no registrada o no activa.");
+                    Log.Write(Log.LogLevels.Info, nameof(LinkingManager), "GetUserInternal. Unauthorized. Clave no registrada o no activa.");
                     return null;
                 }
 
@@ -333,13 +333,13 @@ namespace Elnetro.WorkTracker.Client
                 // A body of "null" or one without Id gives a null result.
                 object result = ((dynamic)JsonConvert.DeserializeObject(response.Content.ReadAsStringAsync().Result))?.Id;
 
-                Log.Write(Log.LogLevels.INFO, nameof(LinkingManager), $"{nameof(GetUserInternal)}. End: {result}");
+                Log.Write(Log.LogLevels.Info, nameof(LinkingManager), $"{nameof(GetUserInternal)}. End: {result}");
 
                 return (string)(dynamic)result;
             }
             catch (Exception ex)
             {
-                Log.Write(Log.LogLevels.ERROR, nameof(LinkingManager), $"{nameof(GetUserInternal)}. Error : {ex}");
+                Log.Write(Log.LogLevels.Error, nameof(LinkingManager), $"{nameof(GetUserInternal)}. Error : {ex}");
                 throw;
             }
         }        
@@ -390,7 +390,7 @@ namespace Elnetro.WorkTracker.Client
             File.WriteAllText(ConfigPath, content);
         }
 
-        public enum ActionType : int
+        public enum ActionType
         {
             None = 0,
             Link = 1,

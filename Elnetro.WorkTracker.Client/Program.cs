@@ -33,10 +33,10 @@ namespace Elnetro.WorkTracker.Client
             MutexAccessRule allowEveryoneRule = new MutexAccessRule(
                 new SecurityIdentifier(WellKnownSidType.WorldSid, null), MutexRights.FullControl,
                 AccessControlType.Allow);
-            MutexSecurity mSec = new MutexSecurity();
-            mSec.AddAccessRule(allowEveryoneRule);
+            MutexSecurity mutexSecurity = new MutexSecurity();
+            mutexSecurity.AddAccessRule(allowEveryoneRule);
 
-            using (var mutex = new Mutex(false, GlobalMutexName, out var _, mSec))
+            using (var mutex = new Mutex(false, GlobalMutexName, out var _, mutexSecurity))
             {
                 var hasHandle = false;
                 try
@@ -56,8 +56,7 @@ namespace Elnetro.WorkTracker.Client
 
                     if (!hasHandle)
                     {
-                        var eventWaitHandle = new OtherInstanceEvent(AppGuid);
-                        eventWaitHandle.Signal();
+                        new OtherInstanceEvent(AppGuid).Signal();
                         return;
                     }
                     Application.EnableVisualStyles();
@@ -73,7 +72,7 @@ namespace Elnetro.WorkTracker.Client
         }
     }
 
-    #region Factory
+    #region Win32 interop types
 
     internal enum SECURITY_IMPERSONATION_LEVEL
     {

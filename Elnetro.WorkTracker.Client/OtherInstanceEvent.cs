@@ -22,13 +22,11 @@ namespace Elnetro.WorkTracker.Client
             // open the same event.
             var eventRule = new EventWaitHandleAccessRule(new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null),
                 EventWaitHandleRights.Modify | EventWaitHandleRights.Synchronize, AccessControlType.Allow);
-            var eSec = new EventWaitHandleSecurity();
-            eSec.AddAccessRule(eventRule);
+            var eventSecurity = new EventWaitHandleSecurity();
+            eventSecurity.AddAccessRule(eventRule);
 
             // Auto-reset means one Set releases a single waiter and then the event clears itself.
-            var eventHandle = new EventWaitHandle(false, EventResetMode.AutoReset, _globalEventName, out _, eSec);
-
-            return eventHandle;
+            return new EventWaitHandle(false, EventResetMode.AutoReset, _globalEventName, out _, eventSecurity);
         }
 
         public void Signal()
